@@ -1,0 +1,12 @@
+namespace Quadevel
+{
+	/// <summary>
+	/// Has no members apart from the default constructor.
+	/// </summary>
+	public class MathUtils
+	{
+		public MathUtils ()
+		{
+		}
+	}
+}

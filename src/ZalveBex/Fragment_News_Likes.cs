@@ -1,0 +1,47 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using RestSharp;
+using Advexp.Settings;
+using Android.Support.V7.Widget;
+using RecyclerView = Android.Support.V7.Widget.RecyclerView;
+using Java.Lang;
+using Android.Net;
+using Fragment = Android.Support.V4.App.Fragment;
+using Android.Support.V4.App;
+using Android.Support.Design.Widget;
+using Android.Support.Design.BottomNavigation;
+using AndroidHUD;
+using Android.Graphics;
+
+using Xamarin.Facebook;
+using Xamarin.Facebook.Login;
+using Xamarin.Facebook.Share.Model;
+using Xamarin.Facebook.Share.Widget;
+using Quadevel;
+
+namespace ZalveBex
+{
+	/// <summary>
+	/// Liked news feed, sorted by posted_at in the direction given by order.
+	/// </summary>
+	public class Fragment_News_Likes : Fragment_News
+	{
+		public static new Fragment_News_Likes newInstance()
+		{
+			Fragment_News_Likes fragment = new Fragment_News_Likes();
+			return fragment;
+		}
+
+		protected override void LoadItems()
+		{
+			// Sorts by posted_at even if order_by was set to something else.
+			PR_News.GetLikedNews("posted_at", order, curPageNo, noPerPage, callbackItems);
+		}
+	}
+}
