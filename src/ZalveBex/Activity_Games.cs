@@ -16,8 +16,6 @@ using Square.Picasso;
 using static Android.Support.Design.Widget.BottomNavigationView;
 using JP.Wasabeef.Recyclerview.Animators;
 using Com.Santalu.Aspectratioimageview;
-using ZalveBex.Adapter;
-using ZalveBex.Activity;
 using Quadevel;
 using Square.Picasso;
 using Android.Support.V4.Content;
