@@ -166,6 +166,7 @@ namespace ZalveBex
 					// After a successful post the HUD is shown again and the list is reloaded. The
 					// input is cleared only on success, so a failed post keeps the typed text.
 					AndHUD.Shared.Show(this, null);
+					items.Clear();
 					LoadItems();
 					textInputComment.Text = "";
 				}else Toast.MakeText(this, response.StatusDescription, ToastLength.Short).Show();

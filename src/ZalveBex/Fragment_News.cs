@@ -171,9 +171,6 @@ namespace ZalveBex
 		{
 			PR_News g = items[position];
 
-			// This request is sent before the liked state is checked, so a like request always
-			// goes out first and a second like or unlike request follows it.
-			PR_News.LikeNews(g.my_id, callbackSocial);
 			bool bLiked = PR_User.HasLiked(g.my_id);
 
 			if (bLiked)
