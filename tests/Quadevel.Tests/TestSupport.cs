@@ -35,7 +35,7 @@ namespace Quadevel.Tests
                 }
             }
             server.Reload();
-            Advexp.Settings.Settings<PR_Profile>.LoadSettings();
+            Advexp.Settings<PR_Profile>.LoadSettings();
             PR_Profile.Reset();
             GlobalVariables.User = PR_User.User;
         }
