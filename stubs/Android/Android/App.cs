@@ -49,7 +49,6 @@ namespace Android.App
     {
         internal readonly FrameLayout content;
         internal IMenu optionsMenu;
-        internal bool destroyed;
         internal Device device;
 
         public Activity()
@@ -64,11 +63,6 @@ namespace Android.App
 
         public bool IsFinishing { get; private set; }
 
-        public Application Application
-        {
-            get { return (Application)Android.App.Application.Context; }
-        }
-
         public LayoutInflater LayoutInflater
         {
             get { return LayoutInflater.From(this); }
@@ -80,30 +74,6 @@ namespace Android.App
         }
 
         protected virtual void OnCreate(Bundle savedInstanceState)
-        {
-        }
-
-        protected virtual void OnStart()
-        {
-        }
-
-        protected virtual void OnResume()
-        {
-        }
-
-        protected virtual void OnPause()
-        {
-        }
-
-        protected virtual void OnStop()
-        {
-        }
-
-        protected virtual void OnDestroy()
-        {
-        }
-
-        protected virtual void OnNewIntent(Intent intent)
         {
         }
 
@@ -128,20 +98,9 @@ namespace Android.App
             LayoutInflater.Inflate(layoutResID, content, true);
         }
 
-        public virtual void SetContentView(View view)
-        {
-            content.RemoveAllViews();
-            content.AddView(view);
-        }
-
-        public View FindViewById(int id)
-        {
-            return content.FindViewById(id);
-        }
-
         public T FindViewById<T>(int id) where T : View
         {
-            return (T)content.FindViewById(id);
+            return content.FindViewById<T>(id);
         }
 
         public void RunOnUiThread(Action action)
@@ -155,32 +114,16 @@ namespace Android.App
             Device.Finish(this);
         }
 
-        public void InvalidateOptionsMenu()
-        {
-            Device.Post(this, () => Device.CreateOptionsMenu(this));
-        }
-
+        /// <summary>The activity creates no managed dialogs (it has no OnCreateDialog), so this throws as Android does.</summary>
         public void ShowDialog(int id)
         {
-            Dialog dialog = OnCreateDialog(id);
-            if (dialog == null)
-                throw new Java.Lang.IllegalArgumentException("Activity#onCreateDialog did not create a dialog for id " + id);
-            dialog.Show();
+            throw new Java.Lang.IllegalArgumentException("Activity#onCreateDialog did not create a dialog for id " + id);
         }
 
-        protected virtual Dialog OnCreateDialog(int id)
+        internal void PerformCreate()
         {
-            return null;
+            OnCreate(null);
         }
-
-        // The lifecycle calls the Device makes.
-        internal void PerformCreate() { OnCreate(null); }
-        internal void PerformStart() { OnStart(); }
-        internal void PerformResume() { OnResume(); }
-        internal void PerformPause() { OnPause(); }
-        internal void PerformStop() { OnStop(); }
-        internal void PerformDestroy() { OnDestroy(); }
-        internal void PerformNewIntent(Intent intent) { OnNewIntent(intent); }
 
         /// <summary>The title and subtitle shown above the screen (the action bar's).</summary>
         internal virtual string[] BarTitles()
@@ -189,20 +132,19 @@ namespace Android.App
         }
     }
 
-    public class Dialog : Java.Lang.Object, IDialogInterface
+    public class Dialog : Java.Lang.Object
     {
         internal Activity owner;
         internal string title;
         internal string message;
-        internal readonly List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>> buttons = new List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
-        internal readonly List<int> buttonWhich = new List<int>();
+        internal readonly List<DialogButton> buttons = new List<DialogButton>();
 
         public Dialog(Context context)
         {
             owner = context as Activity;
         }
 
-        public bool IsShowing { get; private set; }
+        internal bool IsShowing { get; private set; }
 
         public void Show()
         {
@@ -218,25 +160,25 @@ namespace Android.App
 
         internal void AddButton(int which, string text, EventHandler<DialogClickEventArgs> handler)
         {
-            int i = buttonWhich.IndexOf(which);
-            if (i >= 0)
-            {
-                buttonWhich.RemoveAt(i);
-                buttons.RemoveAt(i);
-            }
-            buttonWhich.Add(which);
-            buttons.Add(new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler));
+            buttons.RemoveAll(b => b.Which == which);
+            buttons.Add(new DialogButton { Which = which, Text = text, Handler = handler });
         }
 
-        /// <summary>Presses the button (-1 positive, -2 negative, -3 neutral): its handler runs with the dialog as sender, then the dialog closes.</summary>
+        /// <summary>Presses the button (-1 positive, -2 negative): its handler runs with the dialog as sender, then the dialog closes.</summary>
         internal bool Press(int which)
         {
-            int i = buttonWhich.IndexOf(which);
-            if (i < 0) return false;
-            EventHandler<DialogClickEventArgs> handler = buttons[i].Value;
-            if (handler != null) handler(this, new DialogClickEventArgs(which));
+            DialogButton button = buttons.Find(b => b.Which == which);
+            if (button == null) return false;
+            if (button.Handler != null) button.Handler(this, new DialogClickEventArgs(which));
             if (IsShowing) Dismiss();
             return true;
+        }
+
+        internal sealed class DialogButton
+        {
+            internal int Which;
+            internal string Text;
+            internal EventHandler<DialogClickEventArgs> Handler;
         }
     }
 }

@@ -77,7 +77,6 @@ namespace Android.Content
     public enum ActivityFlags
     {
         GrantReadUriPermission = 1,
-        ClearTop = 67108864,
         NewTask = 268435456,
         ClearWhenTaskReset = 524288,
     }
@@ -120,11 +119,6 @@ namespace Android.Content
         /// <summary>The activity class the intent names; null for one that the system handles.</summary>
         internal Type ComponentType { get; set; }
 
-        internal IDictionary<string, object> ExtraValues
-        {
-            get { return extras; }
-        }
-
         public Intent SetData(Android.Net.Uri data)
         {
             Data = data;
@@ -153,11 +147,6 @@ namespace Android.Content
         }
     }
 
-    public interface IDialogInterface : Android.Runtime.IJavaObject
-    {
-        void Dismiss();
-    }
-
     public class DialogClickEventArgs : EventArgs
     {
         public DialogClickEventArgs(int which)
@@ -179,16 +168,8 @@ namespace Android.Content.PM
         SingleInstance = 3,
     }
 
-    public enum ScreenOrientation
-    {
-        Unspecified = -1,
-        Landscape = 0,
-        Portrait = 1,
-    }
-
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName;
         public string VersionName;
         public int VersionCode;
     }
@@ -196,7 +177,6 @@ namespace Android.Content.PM
     [Flags]
     public enum PackageInfoFlags
     {
-        Activities = 1,
     }
 
     public class PackageManager : Java.Lang.Object
@@ -217,7 +197,6 @@ namespace Android.Content.PM
                 throw new NameNotFoundException(packageName);
             return new PackageInfo
             {
-                PackageName = packageName,
                 VersionName = (string)manifest.Attribute(android + "versionName"),
                 VersionCode = int.Parse((string)manifest.Attribute(android + "versionCode") ?? "0"),
             };
@@ -243,7 +222,6 @@ namespace Android.Content.Res
             WidthPixels = 1080,
             HeightPixels = 1920,
             Density = 3f,
-            DensityDpi = 480,
             Xdpi = 480f,
             Ydpi = 480f,
         };

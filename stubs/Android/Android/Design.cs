@@ -165,14 +165,9 @@ namespace Android.Support.Design.Widget
                 view.Click += (sender, e) => Select();
             }
 
-            public int Position { get; private set; }
+            internal int Position { get; private set; }
 
-            public string Text
-            {
-                get { return label.Text; }
-            }
-
-            public View CustomView { get; private set; }
+            View CustomView { get; set; }
 
             public Tab SetText(string text)
             {
@@ -208,13 +203,6 @@ namespace Android.Support.Design.Widget
     public class TextInputEditText : EditText
     {
         public TextInputEditText(Context context) : base(context)
-        {
-        }
-    }
-
-    public class TextInputLayout : LinearLayout
-    {
-        public TextInputLayout(Context context) : base(context)
         {
         }
     }

@@ -11,8 +11,6 @@ namespace Java.Lang
 
     public class Object : Android.Runtime.IJavaObject, IDisposable
     {
-        public IntPtr Handle { get { return IntPtr.Zero; } }
-
         public void Dispose()
         {
         }
@@ -74,7 +72,6 @@ namespace Android.Runtime
 {
     public interface IJavaObject : IDisposable
     {
-        IntPtr Handle { get; }
     }
 
     public static class Extensions
@@ -83,9 +80,5 @@ namespace Android.Runtime
         {
             return (TResult)instance;
         }
-    }
-
-    public enum GeneratedEnum
-    {
     }
 }

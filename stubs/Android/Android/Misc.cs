@@ -26,7 +26,6 @@ namespace Android.Util
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density;
-        public int DensityDpi;
         public int HeightPixels;
         public int WidthPixels;
         public float Xdpi;

@@ -25,11 +25,6 @@ namespace Android.Support.V4.App
     {
         public FragmentActivity Activity { get; internal set; }
 
-        public Context Context
-        {
-            get { return Activity; }
-        }
-
         public View View { get; internal set; }
 
         internal bool created;
@@ -43,14 +38,11 @@ namespace Android.Support.V4.App
             return null;
         }
 
-        public virtual void OnDestroyView()
-        {
-        }
-
         public void StartActivity(Type type)
         {
             Activity.StartActivity(type);
         }
+
     }
 
     public class FragmentManager : Java.Lang.Object
@@ -86,7 +78,6 @@ namespace Android.Support.V4.App
         internal static void Remove(Fragment fragment, ViewGroup container)
         {
             if (fragment.View != null) container.RemoveView(fragment.View);
-            fragment.OnDestroyView();
         }
 
         internal static void Show(FragmentActivity activity, Fragment fragment, ViewGroup container)
@@ -246,8 +237,6 @@ namespace Android.Support.V4.Widget
         internal bool IsOpen { get; private set; }
 
         public event EventHandler<DrawerSlideEventArgs> DrawerSlide;
-        public event EventHandler<DrawerOpenedEventArgs> DrawerOpened;
-        public event EventHandler<DrawerClosedEventArgs> DrawerClosed;
 
         internal View Drawer
         {
@@ -264,17 +253,7 @@ namespace Android.Support.V4.Widget
             SetOpen(true);
         }
 
-        public void OpenDrawer(View drawerView)
-        {
-            SetOpen(true);
-        }
-
         public void CloseDrawer(View drawerView)
-        {
-            SetOpen(false);
-        }
-
-        public void CloseDrawer(int gravity)
         {
             SetOpen(false);
         }
@@ -284,19 +263,12 @@ namespace Android.Support.V4.Widget
             SetOpen(false);
         }
 
-        public bool IsDrawerOpen(int drawerGravity)
-        {
-            return IsOpen;
-        }
-
+        /// <summary>The drawer slides open or closed; its slide listeners run on the way.</summary>
         internal void SetOpen(bool open)
         {
             if (open == IsOpen) return;
-            View drawer = Drawer;
-            if (DrawerSlide != null) DrawerSlide(this, new DrawerSlideEventArgs(drawer, open ? 1f : 0f));
+            if (DrawerSlide != null) DrawerSlide(this, new DrawerSlideEventArgs(Drawer, open ? 1f : 0f));
             IsOpen = open;
-            if (open && DrawerOpened != null) DrawerOpened(this, new DrawerOpenedEventArgs(drawer));
-            if (!open && DrawerClosed != null) DrawerClosed(this, new DrawerClosedEventArgs(drawer));
         }
 
         public class DrawerSlideEventArgs : EventArgs
@@ -309,26 +281,6 @@ namespace Android.Support.V4.Widget
 
             public View DrawerView { get; private set; }
             public float SlideOffset { get; private set; }
-        }
-
-        public class DrawerOpenedEventArgs : EventArgs
-        {
-            public DrawerOpenedEventArgs(View drawerView)
-            {
-                DrawerView = drawerView;
-            }
-
-            public View DrawerView { get; private set; }
-        }
-
-        public class DrawerClosedEventArgs : EventArgs
-        {
-            public DrawerClosedEventArgs(View drawerView)
-            {
-                DrawerView = drawerView;
-            }
-
-            public View DrawerView { get; private set; }
         }
     }
 

@@ -149,11 +149,8 @@ namespace Android.Support.V7.Widget
 
         public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
 
-        public string Query { get; private set; }
-
-        public void SetQuery(string query, bool submit)
+        internal void SetQuery(string query, bool submit)
         {
-            Query = query;
             if (submit && QueryTextSubmit != null)
                 QueryTextSubmit(this, new QueryTextSubmitEventArgs(true, query));
         }
@@ -194,20 +191,10 @@ namespace Android.Support.V7.Widget
             Rebuild();
         }
 
-        public Adapter GetAdapter()
-        {
-            return adapter;
-        }
-
         public void SetLayoutManager(LayoutManager layout)
         {
             this.layout = layout;
             layout.list = this;
-        }
-
-        public LayoutManager GetLayoutManager()
-        {
-            return layout;
         }
 
         public void SetItemAnimator(ItemAnimator animator)
@@ -287,11 +274,6 @@ namespace Android.Support.V7.Widget
             {
                 foreach (RecyclerView list in lists.ToArray()) list.Rebuild();
             }
-
-            public void NotifyItemChanged(int position)
-            {
-                NotifyDataSetChanged();
-            }
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -306,11 +288,6 @@ namespace Android.Support.V7.Widget
             public View ItemView { get; private set; }
 
             public int AdapterPosition { get; internal set; }
-
-            public int LayoutPosition
-            {
-                get { return AdapterPosition; }
-            }
 
             public int Position
             {
@@ -374,14 +351,8 @@ namespace Android.Support.V7.Widget
         }
     }
 
-    public abstract class SimpleItemAnimator : RecyclerView.ItemAnimator
-    {
-    }
-
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Vertical = 1;
-
         public LinearLayoutManager(Context context)
         {
         }

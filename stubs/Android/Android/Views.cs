@@ -18,7 +18,6 @@ namespace Android.Views
     public enum GravityFlags
     {
         NoGravity = 0,
-        Start = 8388611,
     }
 
     public class ContextThemeWrapper : ContextWrapper
@@ -30,10 +29,6 @@ namespace Android.Views
             string kind;
             themeName = AppResources.Name(resid, out kind);
         }
-    }
-
-    public interface IViewParent : Android.Runtime.IJavaObject
-    {
     }
 
     public class View : Java.Lang.Object
@@ -57,11 +52,6 @@ namespace Android.Views
 
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
 
-        public IViewParent Parent
-        {
-            get { return parent; }
-        }
-
         internal ViewGroup ParentGroup
         {
             get { return parent; }
@@ -81,11 +71,6 @@ namespace Android.Views
             if (handler == null) return false;
             handler(this, EventArgs.Empty);
             return true;
-        }
-
-        public View FindViewById(int id)
-        {
-            return FindViewTraversal(id);
         }
 
         public T FindViewById<T>(int id) where T : View
@@ -111,7 +96,7 @@ namespace Android.Views
         }
     }
 
-    public class ViewGroup : View, IViewParent
+    public class ViewGroup : View
     {
         internal readonly List<View> children = new List<View>();
 
@@ -119,22 +104,12 @@ namespace Android.Views
         {
         }
 
-        public int ChildCount
-        {
-            get { return children.Count; }
-        }
-
-        public View GetChildAt(int index)
-        {
-            return index >= 0 && index < children.Count ? children[index] : null;
-        }
-
-        public virtual void AddView(View child)
+        public void AddView(View child)
         {
             AddView(child, -1);
         }
 
-        public virtual void AddView(View child, int index)
+        internal void AddView(View child, int index)
         {
             if (child.ParentGroup != null)
                 throw new Java.Lang.IllegalStateException("The specified child already has a parent. You must call removeView() on the child's parent first.");
@@ -142,12 +117,12 @@ namespace Android.Views
             if (index < 0) children.Add(child); else children.Insert(index, child);
         }
 
-        public virtual void RemoveView(View view)
+        internal void RemoveView(View view)
         {
             if (children.Remove(view)) view.ParentGroup = null;
         }
 
-        public virtual void RemoveAllViews()
+        internal void RemoveAllViews()
         {
             foreach (View child in children) child.ParentGroup = null;
             children.Clear();
@@ -171,12 +146,7 @@ namespace Android.Views
 
             public LayoutParams(int width, int height)
             {
-                Width = width;
-                Height = height;
             }
-
-            public int Width { get; set; }
-            public int Height { get; set; }
         }
 
         public class MarginLayoutParams : LayoutParams
@@ -185,17 +155,8 @@ namespace Android.Views
             {
             }
 
-            public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-
             public void SetMargins(int left, int top, int right, int bottom)
             {
-                LeftMargin = left;
-                TopMargin = top;
-                RightMargin = right;
-                BottomMargin = bottom;
             }
         }
     }
@@ -242,8 +203,6 @@ namespace Android.Views
 
     public interface IMenu : Android.Runtime.IJavaObject
     {
-        int Size();
-        IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
         void Clear();
     }
@@ -251,15 +210,10 @@ namespace Android.Views
     public interface IMenuItem : Android.Runtime.IJavaObject
     {
         int ItemId { get; }
-        bool IsVisible { get; }
-        bool IsChecked { get; }
         View ActionView { get; }
         IMenuItem SetTitle(Java.Lang.ICharSequence title);
         IMenuItem SetTitle(string title);
-        IMenuItem SetTitle(int title);
         IMenuItem SetChecked(bool @checked);
-        IMenuItem SetVisible(bool visible);
-        IMenuItem SetActionView(View view);
     }
 
     public class MenuInflater : Java.Lang.Object

@@ -28,7 +28,7 @@ namespace Android.Widget
             }
         }
 
-        public string Hint { get; set; }
+        internal string Hint { get; set; }
 
         public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
 
@@ -121,20 +121,6 @@ namespace Android.Widget
             public LayoutParams(int width, int height, GravityFlags gravity) : base(width, height)
             {
             }
-        }
-    }
-
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context) : base(context)
-        {
-        }
-    }
-
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context)
-        {
         }
     }
 

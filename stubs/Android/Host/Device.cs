@@ -38,6 +38,7 @@ namespace Android.Host
         readonly Stopwatch clock = Stopwatch.StartNew();
         long lastWork;
         int busy;
+        volatile bool stopped;
         Exception crash;
 
         Device(Assembly app)
@@ -112,8 +113,10 @@ namespace Android.Host
             }
         }
 
+        /// <summary>Ends the device: work still queued is dropped, and another device may start.</summary>
         public void Stop()
         {
+            stopped = true;
             queue.CompleteAdding();
             uiThread.Join(10000);
             Interlocked.CompareExchange(ref current, null, this);
@@ -128,7 +131,7 @@ namespace Android.Host
                 Interlocked.Exchange(ref busy, 1);
                 try
                 {
-                    if (crash == null) action();
+                    if (crash == null && !stopped) action();
                 }
                 catch (Exception ex)
                 {
@@ -169,7 +172,9 @@ namespace Android.Host
             }
             ManualResetEventSlim done = new ManualResetEventSlim();
             Enqueue(() => { try { action(); } finally { done.Set(); } });
-            done.Wait(60000);
+            while (!done.Wait(50) && crash == null && !stopped)
+            {
+            }
         }
 
         /// <summary>Waits until no UI work is queued or running and no HTTP request is open, for QuietMs (at most SettleMs).</summary>
@@ -178,8 +183,8 @@ namespace Android.Host
             long until = clock.ElapsedMilliseconds + SettleMs;
             while (clock.ElapsedMilliseconds < until && crash == null)
             {
-                long quietSince = Math.Max(Interlocked.Read(ref lastWork), HttpWatch.LastChange(clock));
-                if (queue.Count == 0 && busy == 0 && HttpWatch.Open == 0 && clock.ElapsedMilliseconds - quietSince >= QuietMs) return;
+                long quiet = Math.Min(clock.ElapsedMilliseconds - Interlocked.Read(ref lastWork), HttpWatch.MsSinceChange);
+                if (queue.Count == 0 && busy == 0 && HttpWatch.Open == 0 && quiet >= QuietMs) return;
                 Thread.Sleep(20);
             }
         }
@@ -295,13 +300,11 @@ namespace Android.Host
                 lock (stack) existing = stack.LastOrDefault(a => a.GetType() == type);
                 if (existing != null)
                 {
+                    // The running instance comes to the top: the activities above it close.
                     while (TopActivity != existing) Destroy(TopActivity);
-                    existing.PerformNewIntent(intent);
-                    existing.PerformResume();
                     return;
                 }
             }
-            if (previous != null) previous.PerformPause();
             Activity activity = (Activity)Activator.CreateInstance(type);
             activity.device = this;
             activity.Intent = intent;
@@ -309,15 +312,9 @@ namespace Android.Host
             if (attribute.Theme != null) activity.themeName = AppResources.RefName(attribute.Theme);
             lock (stack) stack.Add(activity);
             activity.PerformCreate();
-            if (!activity.IsFinishing)
-            {
-                activity.PerformStart();
-                activity.PerformResume();
-                CreateOptionsMenu(activity);
-            }
+            if (!activity.IsFinishing) CreateOptionsMenu(activity);
             if (previous != null)
             {
-                previous.PerformStop();
                 ActivityAttribute before = previous.GetType().GetCustomAttribute<ActivityAttribute>();
                 if (before != null && before.NoHistory) Destroy(previous);
             }
@@ -338,22 +335,8 @@ namespace Android.Host
 
         void Destroy(Activity activity)
         {
-            bool wasTop = TopActivity == activity;
-            lock (stack)
-            {
-                if (!stack.Remove(activity)) return;
-            }
+            lock (stack) stack.Remove(activity);
             lock (dialogs) dialogs.RemoveAll(d => d.owner == activity);
-            if (wasTop) activity.PerformPause();
-            activity.PerformStop();
-            activity.destroyed = true;
-            activity.PerformDestroy();
-            Activity top = TopActivity;
-            if (wasTop && top != null)
-            {
-                top.PerformStart();
-                top.PerformResume();
-            }
         }
 
         // ---- commands ----
@@ -433,9 +416,14 @@ namespace Android.Host
                 case "cancel":
                     {
                         Dialog dialog = TopDialog();
+                        bool ok = verb == "ok";
                         if (dialog == null) AddReport("? no dialog on screen");
-                        else if (!dialog.Press(verb == "ok" ? -1 : -2) && verb == "cancel") dialog.Dismiss();
-                        else if (verb == "ok" && !dialog.buttonWhich.Contains(-1)) AddReport("? the dialog has no OK button");
+                        else if (!dialog.Press(ok ? -1 : -2))
+                        {
+                            // Without a negative button, cancel just closes the dialog.
+                            if (ok) AddReport("? the dialog has no OK button");
+                            else dialog.Dismiss();
+                        }
                         break;
                     }
                 case "back":
@@ -449,7 +437,7 @@ namespace Android.Host
                     }
                 case "start":
                     {
-                        Type type = app.GetTypes().FirstOrDefault(t => (t.Name == rest || t.FullName == rest) && typeof(Activity).IsAssignableFrom(t));
+                        Type type = app.GetTypes().FirstOrDefault(t => (t.Name == rest || t.FullName == rest) && typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>() != null);
                         if (type == null) AddReport("? no activity " + rest);
                         else LaunchNow(new Intent(Application.Context, type));
                         break;
@@ -489,12 +477,12 @@ namespace Android.Host
                     row = target.Substring(last + 1);
                     target = target.Substring(0, last).Trim();
                     Android.Support.V7.Widget.RecyclerView list = Find(top, v => v is Android.Support.V7.Widget.RecyclerView) as Android.Support.V7.Widget.RecyclerView;
-                    if (list == null || index < 0 || index >= list.ChildCount)
+                    if (list == null || index < 0 || index >= list.children.Count)
                     {
                         AddReport("? no row " + row + " in a list on screen");
                         return;
                     }
-                    scope = list.GetChildAt(index);
+                    scope = list.children[index];
                 }
             }
             View view;
@@ -614,7 +602,7 @@ namespace Android.Host
                 text.Append("  dialog");
                 if (dialog.title != null) text.Append(" \"").Append(dialog.title).Append('"');
                 if (dialog.message != null) text.Append(" \"").Append(dialog.message).Append('"');
-                foreach (KeyValuePair<string, EventHandler<DialogClickEventArgs>> button in dialog.buttons) text.Append(" [").Append(button.Key).Append(']');
+                foreach (Dialog.DialogButton button in dialog.buttons) text.Append(" [").Append(button.Text).Append(']');
                 text.AppendLine();
             }
             string hud = AndroidHUD.AndHUD.Shared.CurrentStatus;
@@ -692,10 +680,14 @@ namespace Android.Host
                 get { return Volatile.Read(ref open); }
             }
 
-            internal static long LastChange(Stopwatch clock)
+            /// <summary>Milliseconds since a request last started or ended.</summary>
+            internal static long MsSinceChange
             {
-                long ticks = Interlocked.Read(ref lastChangeTicks);
-                return ticks == 0 ? 0 : clock.ElapsedMilliseconds - (Stopwatch.GetTimestamp() - ticks) * 1000 / Stopwatch.Frequency;
+                get
+                {
+                    long ticks = Interlocked.Read(ref lastChangeTicks);
+                    return ticks == 0 ? long.MaxValue : (Stopwatch.GetTimestamp() - ticks) * 1000 / Stopwatch.Frequency;
+                }
             }
 
             internal static void Start()

@@ -152,14 +152,14 @@ namespace Android.Host
                 string id = Attr(item, "id");
                 MenuItem menuItem = new MenuItem(id == null ? 0 : AppResources.IdOf(id), AppResources.Text(Attr(item, "title")));
                 string visible = Attr(item, "visible");
-                if (visible != null) menuItem.SetVisible(visible == "true");
+                if (visible != null) menuItem.IsVisible = visible == "true";
                 string actionViewClass = Attr(item, "actionViewClass");
                 if (actionViewClass != null)
                 {
                     Type type = ViewType(actionViewClass);
                     if (type == null)
                         throw new InflateException("Binary XML file: Error inflating class " + actionViewClass);
-                    menuItem.SetActionView((View)Activator.CreateInstance(type, context));
+                    menuItem.ActionView = (View)Activator.CreateInstance(type, context);
                 }
                 target.items.Add(menuItem);
             }

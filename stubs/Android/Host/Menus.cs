@@ -10,16 +10,6 @@ namespace Android.Host
     {
         internal readonly List<MenuItem> items = new List<MenuItem>();
 
-        public int Size()
-        {
-            return items.Count;
-        }
-
-        public IMenuItem GetItem(int index)
-        {
-            return items[index];
-        }
-
         public IMenuItem FindItem(int id)
         {
             foreach (MenuItem item in items)
@@ -44,9 +34,9 @@ namespace Android.Host
 
         public int ItemId { get; private set; }
         internal string Title { get; private set; }
-        public bool IsVisible { get; private set; }
-        public bool IsChecked { get; private set; }
-        public View ActionView { get; private set; }
+        internal bool IsVisible { get; set; }
+        internal bool IsChecked { get; private set; }
+        public View ActionView { get; internal set; }
 
         public IMenuItem SetTitle(Java.Lang.ICharSequence title)
         {
@@ -60,27 +50,9 @@ namespace Android.Host
             return this;
         }
 
-        public IMenuItem SetTitle(int title)
-        {
-            Title = AppResources.GetString(title);
-            return this;
-        }
-
         public IMenuItem SetChecked(bool @checked)
         {
             IsChecked = @checked;
-            return this;
-        }
-
-        public IMenuItem SetVisible(bool visible)
-        {
-            IsVisible = visible;
-            return this;
-        }
-
-        public IMenuItem SetActionView(View view)
-        {
-            ActionView = view;
             return this;
         }
     }
