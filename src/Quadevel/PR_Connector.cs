@@ -47,7 +47,7 @@ namespace Quadevel
 		public void HttpPostDirect(string url, Hashtable data, object body, Hashtable header, Func<RestSharp.IRestResponse, int> callbackFunction = null, bool bXML = false)
 		{
 			// bXML is not forwarded, so the body is always sent as JSON from this overload.
-			HttpASyncCall (JM_HttpType.POST, url, data, body, header, callbackFunction, true);
+			HttpASyncCall (JM_HttpType.POST, url, data, body, header, callbackFunction);
 		}
 
 		public void HttpDelete(string url, Hashtable data, Func<RestSharp.IRestResponse, int> callbackFunction = null)

@@ -491,10 +491,11 @@ namespace Quadevel
 
 				if(returnCode == 200)
 				{
-					// Emptying User is enough to make LoggedIn false, even though AccessToken
-					// keeps its value.
+					// Emptying and saving User is enough to make LoggedIn false, even though
+					// AccessToken keeps its value.
 					PR_Profile.User = "";
 					PR_Profile.Player = "";
+					PR_Profile.SaveUser();
 				}
 			}
 			else

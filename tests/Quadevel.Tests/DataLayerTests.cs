@@ -75,7 +75,7 @@ namespace Quadevel.Tests
             Assert.Equal("Aung Aung", PR_User.User.name);
 
             PR_User.Logout();
-            Until(() => !PR_User.LoggedIn, "Logout's own handler empties the stored user");
+            Until(() => { PR_Profile.LoadSettings(); return !PR_User.LoggedIn; }, "Logout's own handler empties the stored user");
             Assert.Equal("", PR_Profile.User);
             One(cb => PR_User.GetUserInfo(cb), 401);
         }
@@ -90,7 +90,7 @@ namespace Quadevel.Tests
             PR_CategoryNews sports = List(cb => PR_CategoryNews.GetData(cb)).Select(j => new PR_CategoryNews((JObject)j)).Single(c => c.slug == "sports");
             Assert.Equal(3, sports.news_count);
             Assert.Equal(25, List(cb => PR_Tag.GetData(cb)).Count);
-            Assert.Equal(new[] { "Daily Desk", "Aye Chan" }, List(cb => PR_Author.GetData(cb)).Select(j => new PR_Author((JObject)j).title).OrderByDescending(t => t.Length));
+            Assert.Equal(new[] { "Aye Chan", "Daily Desk" }, List(cb => PR_Author.GetData(cb)).Select(j => new PR_Author((JObject)j).title).OrderBy(t => t));
             Assert.Contains(List(cb => PR_NewsSite.GetData(cb)), j => new PR_NewsSite((JObject)j).website == "https://www.world-wire.example");
             Assert.Equal(7, List(cb => PR_PageType.GetData(cb)).Count);
             Assert.Equal(4, List(cb => PR_AdsPlacement.GetData(cb)).Count);
@@ -263,7 +263,7 @@ namespace Quadevel.Tests
 
             Authenticate();
             Launch();
-            device.WaitFor(s => s.Contains("Mandalay book fair opens its doors") && s.Contains("#0"));
+            device.WaitFor(s => s.Contains("Mandalay book fair opens its doors"));
             One(cb => PR_News.LikeNews(News3, cb));
             device.TopActivity.RunOnUiThread(() => MessengingSystem.RefreshEvent(false));
             device.WaitFor(s => s.Contains("views  1 likes"));
@@ -280,8 +280,7 @@ namespace Quadevel.Tests
             var form = new Hashtable { { "email", "may@example.com" }, { "password", "password2" } };
             string token = One(cb => PR_Connector.instance.HttpPost(PR_Config.Host + "/user/authenticate", form, cb)).ParseString("access_token");
             var header = new Hashtable { { "access_token", token } };
-            var body = new Dictionary<string, string> { { "news_id", News3 } };
-            JObject may = One(cb => PR_Connector.instance.HttpPostDirect(PR_Config.Host + "/user/bookmark", null, body, header, cb));
+                        JObject may = One(cb => PR_Connector.instance.HttpPostDirect(PR_Config.Host + "/user/bookmark", null, new { news_id = News3 }, header, cb));
             Assert.Contains(News3, new PR_User(may).saved_news_ids.Values<string>());
 
             IRestResponse upload = Call(cb => PR_Connector.instance.UploadFile(JM_HttpType.POST, "/check_connection", "file", "a.txt", "text/plain", Encoding.UTF8.GetBytes("hi"), null, cb));

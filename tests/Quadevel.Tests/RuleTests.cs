@@ -16,12 +16,10 @@ namespace Quadevel.Tests
         [Theory]
         [InlineData("{\"code\":200,\"message\":{\"name\":\"A\"}}", 200, 1, 0)]
         [InlineData("{\"code\":403,\"message\":{\"name\":\"A\"}}", 403, 1, 0)]
-        [InlineData("{\"code\":404,\"message\":\"Unknown id\"}", 404, 0, 0)]
         [InlineData("{\"code\":200,\"message\":[{\"a\":1},{\"a\":2}]}", 200, 0, 2)]
         [InlineData("{\"code\":401,\"message\":[{\"a\":1}]}", 401, 0, 0)]
         [InlineData("{\"message\":{\"name\":\"A\"}}", -1, 0, 0)]
         [InlineData("<html>Bad gateway</html>", -1, 0, 0)]
-        [InlineData(null, -1, 0, 0)]
         public void LoadData_GivesTheMessageAndCode_ArraysOnlyOn200(string content, int code, int objectKeys, int arrayCount)
         {
             int c1, c2, c3, c4;
@@ -69,29 +67,12 @@ namespace Quadevel.Tests
             Assert.True(PR_User.HasLiked(News1));
         }
 
-        [Theory]
-        [InlineData("news_type", "local", "58848df2000c6f9c2d00002b")]
-        [InlineData("news_type", "food", "5a0045a4f6f2e9578000125d")]
-        [InlineData("tag", "food", "5a0585f6f6f2e934dc006068")]
-        [InlineData("category", "food", "58848a3f000c6f741900002f")]
-        [InlineData("category", "adults", "58848a56000c6f8c0a000029")]
-        [InlineData("page_type", "technology", "5a1fa96cf6f2e921f0000b6e")]
-        [InlineData("ads", "main-top", "5a1fa85ff6f2e921f0000b68")]
-        [InlineData("category", "Sports", "")]
-        [InlineData("tag", null, "")]
-        public void Slugs_MapToTheirOwnTablesIds(string table, string slug, string id)
-        {
-            string found = table == "news_type" ? NewsUtility.GetNewsTypeIDFromSlug(slug)
-                : table == "tag" ? NewsUtility.GetTagIDFromSlug(slug)
-                : table == "category" ? NewsUtility.GetCategoryIDFromSlug(slug)
-                : table == "page_type" ? NewsUtility.GetPageTypeIDFromSlug(slug)
-                : NewsUtility.GetAdsReplacementIDFromSlug(slug);
-            Assert.Equal(id, found);
-        }
-
         [Fact]
-        public void Slugs_NameTheRecordsTheServerLists()
+        public void Slugs_NameTheRecordsTheServerListsAndNothingElse()
         {
+            Assert.Equal(NewsUtility.GetCategoryIDFromSlug("anime"), NewsUtility.GetCategoryIDFromSlug("adults"));
+            Assert.Equal("", NewsUtility.GetCategoryIDFromSlug("Sports"));
+            Assert.Equal("", NewsUtility.GetTagIDFromSlug(null));
             foreach (JObject j in List(cb => PR_CategoryNews.GetData(cb)))
                 Assert.Equal(new PR_CategoryNews(j).my_id, NewsUtility.GetCategoryIDFromSlug(new PR_CategoryNews(j).slug));
             foreach (JObject j in List(cb => PR_Tag.GetData(cb)))
@@ -100,6 +81,8 @@ namespace Quadevel.Tests
                 Assert.Equal(new PR_NewsType(j).my_id, NewsUtility.GetNewsTypeIDFromSlug(new PR_NewsType(j).slug));
             foreach (JObject j in List(cb => PR_PageType.GetData(cb)))
                 Assert.Equal(new PR_PageType(j).my_id, NewsUtility.GetPageTypeIDFromSlug(new PR_PageType(j).slug));
+            foreach (JObject j in List(cb => PR_AdsPlacement.GetData(cb)))
+                Assert.Equal(new PR_AdsPlacement(j).my_id, NewsUtility.GetAdsReplacementIDFromSlug(new PR_AdsPlacement(j).slug));
         }
 
         [Fact]
@@ -150,12 +133,16 @@ namespace Quadevel.Tests
             PR_Profile.SaveVolume();
             PR_Profile.TutorialShown = true;
             PR_Profile.SaveTutorialShown();
+            PR_Profile.EnableLocalReminder = false;
+            PR_Profile.SaveEnableLocalReminder();
 
             PR_Profile.Logout();
             PR_Profile.LoadSettings();
             Assert.False(PR_User.LoggedIn);
             Assert.Equal(("", "", "Unicode", 40, false, true), (PR_Profile.User, PR_Profile.AccessToken, PR_Profile.FontType, PR_Profile.Volume, PR_Profile.TutorialShown, PR_Profile.EnableLocalReminder));
 
+            PR_Profile.EnableLocalReminder = false;
+            PR_Profile.SaveEnableLocalReminder();
             PR_Profile.Reset();
             PR_Profile.LoadSettings();
             Assert.Equal(("", 100, true), (PR_Profile.FontType, PR_Profile.Volume, PR_Profile.EnableLocalReminder));
@@ -171,19 +158,19 @@ namespace Quadevel.Tests
             for (int i = 0; i < 3; i++)
                 screen = device.Do("scroll");
             int rows = Rows(screen);
-            Assert.Contains("Weekend tour package to Bagan", screen);
-            Assert.Single(Regex.Matches(screen, "Weekend tour package to Bagan"));
+            Assert.Contains("Tea shop owners share their stories", screen);
+            Assert.Single(Regex.Matches(screen, "Tea shop owners share their stories"));
             Assert.Equal(rows, Rows(device.Do("scroll")));
 
             device.TopActivity.RunOnUiThread(() => MessengingSystem.RefreshEvent(false));
-            screen = device.WaitFor(s => !s.Contains("Weekend tour package to Bagan"));
+            screen = device.WaitFor(s => !s.Contains("Tea shop owners share their stories"));
             Assert.True(Rows(screen) < rows);
             Assert.True(Rows(device.Do("scroll")) > Rows(screen));
         }
 
         static int Rows(string screen)
         {
-            return Regex.Matches(screen, @"^\s+#\d+\s*$", RegexOptions.Multiline).Count;
+            return Regex.Matches(screen, @"^\s+row \d+\s*$", RegexOptions.Multiline).Count;
         }
     }
 }

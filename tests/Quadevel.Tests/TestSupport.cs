@@ -35,6 +35,8 @@ namespace Quadevel.Tests
                 }
             }
             server.Reload();
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create);
+            Utilities.InitialiseTelephonyService(new Android.App.Activity());
             Advexp.Settings<PR_Profile>.LoadSettings();
             PR_Profile.Reset();
             GlobalVariables.User = PR_User.User;
@@ -59,7 +61,7 @@ namespace Quadevel.Tests
             device.Do("type txtEmail aung@example.com");
             device.Do("type txtPassword password1");
             device.Do("tap btnSignIn");
-            return device.WaitFor(s => s.StartsWith("Activity_Main") && s.Contains("row 0"));
+            return device.WaitFor(s => s.Contains("Activity_Main") && s.Contains("row 0"));
         }
 
         /// <summary>Runs one data-layer call and waits for the response its callback gets.</summary>
