@@ -50,11 +50,13 @@ namespace Quadevel.Tests
             return Rows(screen).Where(r => !r.Contains("txtSponsor")).Select(r => Field(r, "title")).ToList();
         }
 
-        /// <summary>Runs a command, then waits until the screen shows what the step is for.</summary>
+        /// <summary>Runs a command, then waits until the screen shows what the step is for; the
+        /// reports (toasts, opened intents) printed after the command stay in the text.</summary>
         string Do(string command, Func<string, bool> until)
         {
-            device.Do(command);
-            return device.WaitFor(until);
+            string first = device.Do(command);
+            string reports = string.Concat(first.Split('\n').Skip(1).Where(l => l.Length > 0 && l[0] != ' ').Select(l => l + "\n"));
+            return device.WaitFor(s => until(s + reports)) + reports;
         }
 
         /// <summary>A news record as the server holds it now, fetched through the data layer.</summary>
@@ -288,6 +290,7 @@ namespace Quadevel.Tests
             SignIn();
             device.Do("drawer");
             Do("nav subscribed_news", s => s.StartsWith("Activity_SubscribedNews") && s.Contains("row 0"));
+            Do("nav subscribedNews", s => s.Contains("row 0"));
             List<string> feed = Titles(Do("scroll", s => s.Contains("row 11")));
             Assert.Contains("Pop star announces a world tour", feed); // the music category
             Assert.Contains("Local film wins an award", feed);        // the local type, outside the news category
