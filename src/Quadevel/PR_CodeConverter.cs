@@ -101,7 +101,7 @@ namespace Quadevel
 		static readonly Regex[] unicodeMarks = {
 			new Regex ("\u103E"),													// medial HA
 			new Regex (UnicodeKinzi),												// kinzi
-			new Regex ("[\u102B\u102C\u1036\u1037]\u103A|\u103A\u1038"),			// asat after a sign, before visarga
+			new Regex ("[\u102B\u102C\u1036\u1037]\u103A|(?<!\u1031[\u1000-\u1021])\u103A\u1038"),	// asat after a sign, before visarga (not Zawgyi's E, consonant, medial YA)
 			new Regex ("(?<=[\u1000-\u1021\u103B-\u103E])\u1031(?!" + consonantClass + ")"),	// E after its consonant
 		};
 

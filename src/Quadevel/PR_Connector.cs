@@ -276,8 +276,12 @@ namespace Quadevel
                     break;
             }
 
-            // The form field is always named "file"; the fieldName argument is not used.
-            request.AddFile("file", data, fileName, contentType);
+            request.AddFile(fieldName, data, fileName, contentType);
+            if (parameters != null)
+            {
+                foreach (DictionaryEntry dict in parameters)
+                    request.AddParameter(dict.Key.ToString(), dict.Value == null ? "n/as" : dict.Value.ToString().Replace("\u200B", ""));
+            }
 
             //Response
             client.ExecuteAsync(request, response =>

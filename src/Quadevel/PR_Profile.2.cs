@@ -181,10 +181,12 @@ namespace Quadevel
 
 			// Each Save call writes one property, so a value assigned above reaches storage only
 			// if its call is listed here.
+			SaveGenericUserId();
 			SaveFontType();
 			SaveUser();
 			SavePlayer();
 			SaveServerTime();
+			SaveAgreementAccepted();
 			SaveTutorialShown();
 			SaveEnableLocalReminder();
 			SaveLoggedIn();

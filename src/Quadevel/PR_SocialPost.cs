@@ -195,6 +195,10 @@ namespace Quadevel {
 			// SetData.
 			data.Add ("user_ids", PR_User.User.my_id);
 			data.Add ("application_id", application_id);
+			data.Add ("order_by", order_by);
+			data.Add ("order", order);
+			data.Add ("page_index", page_index);
+			data.Add ("count_per_page", count_per_page);
 			// This endpoint carries a version prefix, unlike the other social routes.
 			if (callbackFunction == null) Get("/v1.1/social/posts", data, callBackDefault);
 			else Get("/v1.1/social/posts", data, callbackFunction);

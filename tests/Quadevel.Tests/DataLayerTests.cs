@@ -123,6 +123,7 @@ namespace Quadevel.Tests
 
             Assert.Contains(List(cb => PR_SocialPost.GetSocialPosts(new List<string> { Aung }, "", "status", "updated_at", -1, 0, 10, cb)), j => new PR_SocialPost((JObject)j).my_id == id);
             Assert.Contains(List(cb => PR_SocialPost.GetMyPosts("", "updated_at", -1, 0, 10, cb)), j => new PR_SocialPost((JObject)j).my_id == id);
+            Assert.Single(List(cb => PR_SocialPost.GetMyPosts("", "updated_at", -1, 0, 1, cb)));
 
             One(cb => PR_SocialPost.DeletePost(id, cb));
             One(cb => PR_SocialPost.GetPostDetails(id, cb), 404);
@@ -209,6 +210,12 @@ namespace Quadevel.Tests
             Assert.Equal(("Unicode", 40, true, false), (PR_Profile.FontType, PR_Profile.Volume, PR_Profile.AgreementAccepted, PR_Profile.TutorialShown));
             Assert.Matches("^[A-NP-Z1-9]{12}$", id);
             Assert.Equal(id, PR_Config.GenericUserID);
+
+            PR_Profile.Reset();
+            PR_Profile.LoadSettings();
+            Assert.False(PR_Profile.AgreementAccepted);
+            Assert.Matches("^[A-NP-Z1-9]{12}$", PR_Config.GenericUserID);
+            Assert.NotEqual(id, PR_Config.GenericUserID);
         }
 
         [Fact]

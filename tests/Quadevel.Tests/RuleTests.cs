@@ -99,6 +99,7 @@ namespace Quadevel.Tests
         [Theory]
         [InlineData("မင်္ဂလာပါ", "မဂၤလာပါ")]
         [InlineData("ကျေးဇူးတင်ပါတယ်", "ေက်းဇူးတင္ပါတယ္")]
+        [InlineData("ကျေးဇူးပါ", "ေက်းဇူးပါ")]
         [InlineData("မြန်မာ", "ျမန္မာ")]
         [InlineData("ကြည့်", "ၾကည့္")]
         [InlineData("နိုင်ငံ", "ႏိုင္ငံ")]
