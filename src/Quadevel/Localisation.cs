@@ -133,10 +133,12 @@ namespace Quadevel
 				return returns;
 			}
 
-			// English is returned when requested. Any other language without bForce follows the
-			// stored FontType: "Unicode" picks Unicode and anything else picks Zawgyi. With bForce
-			// the requested language decides, and None gives Unicode. Unknown IDs return the key
-			// itself.
+			// None means the app's current Language. English is returned when requested. Any other
+			// language without bForce follows the stored FontType: "Unicode" picks Unicode and
+			// anything else picks Zawgyi. With bForce the requested language decides, and a
+			// current Language of None gives Unicode. Unknown IDs return the key itself.
+			if (language == ELanguage.None)
+				language = Language;
 			if (language != ELanguage.None) {
 				if (language == ELanguage.English)
 					returns = languageString.English.ToString ();

@@ -59,12 +59,12 @@ namespace Quadevel
 
 
 		/// <summary>
-		/// Goes through a PR_AdsPlacement instance to /ads_placements. Results arrive only through
-		/// the callback, not as filled PR_Advertisement objects.
+		/// Asks /advertisements. Results arrive only through the callback, not as filled
+		/// PR_Advertisement objects.
 		/// </summary>
 		public static void GetData(Func<RestSharp.IRestResponse, int> callbackFunction = null) {
-			PR_AdsPlacement ads_placement = new PR_AdsPlacement ();
-			ads_placement.GetDataInternal (callbackFunction);
+			PR_Advertisement advertisement = new PR_Advertisement ();
+			advertisement.GetDataInternal (callbackFunction);
 		}
 
 		/// <summary>
@@ -77,11 +77,11 @@ namespace Quadevel
 
 			if (callbackFunction != null)
 			{
-				Get("/ads_placements", paramHashtable, callbackFunction);
+				Get("/advertisements", paramHashtable, callbackFunction);
 			}
 			else
 			{
-				Get("/ads_placements", paramHashtable, callBackDefault);
+				Get("/advertisements", paramHashtable, callBackDefault);
 			}
 		}
 	}

@@ -55,22 +55,23 @@ namespace Quadevel
 		public static bool ClearCachedMP3()
 		{
 			var mp3Cached = new DirectoryInfo(GetApplicationPath());
-			FileInfo[] Files = mp3Cached.GetFiles("*.png");
+			FileInfo[] Files = mp3Cached.GetFiles("*.mp3");
 
 			foreach(FileInfo file in Files)
 			{
 				file.Delete ();
 			}
 
-			return false;
+			return true;
 		}
 
 		public static bool DestroyCachedMP3(string url)
 		{
 			if (HasCachedMP3 (url)) {
-				string mp3 = (UrlShortener.Decode(url).ToString() + ".png");
+				string mp3 = (UrlShortener.Decode(url).ToString() + ".mp3");
 				string requestPath = (GetApplicationPath () + "/" + mp3);
 				File.Delete (requestPath);
+				return true;
 			}
 
 			return false;

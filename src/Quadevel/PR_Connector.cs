@@ -196,9 +196,9 @@ namespace Quadevel
 
 			if (body != null) {
 				if (bXML) {
-					// With bXML the body object goes out as the raw request body under this
-					// content type name instead of being serialised.
-					request.AddParameter("application/x-response-form-urlencoded", body, ParameterType.RequestBody);
+					// With bXML the body object goes out as the raw XML request body instead of
+					// being serialised.
+					request.AddParameter("application/xml", body, ParameterType.RequestBody);
 				}
 				else 
 				{
@@ -286,8 +286,7 @@ namespace Quadevel
             //Response
             client.ExecuteAsync(request, response =>
             {
-                // Only Error and Completed reach the callback; on timeout or abort the caller is
-                // never notified.
+                // Every status reaches the callback, timeouts and aborts included.
                 if (response.ResponseStatus == RestSharp.ResponseStatus.Error)
                 {
                     //function that you want to get called when you request the end point
@@ -296,7 +295,7 @@ namespace Quadevel
                         callbackFunction.Invoke(response);
                     }
                 }
-                else if (response.ResponseStatus == RestSharp.ResponseStatus.Completed) {
+                else {
 					if (callbackFunction != null)
 					{
 						callbackFunction.Invoke (response);
@@ -311,8 +310,8 @@ namespace Quadevel
             var client = new RestClient();
             IRestRequest request = null;
 
-            // The picture is fetched with POST, and the callback follows the same
-            // Error/Completed-only rule as uploads.
+            // The picture is fetched with POST, and every status reaches the callback, as for
+            // uploads.
             request = new RestRequest(url, Method.POST);
 
             //Response
@@ -326,7 +325,7 @@ namespace Quadevel
                         callbackFunction.Invoke(response);
                     }
                 }
-                else if (response.ResponseStatus == RestSharp.ResponseStatus.Completed)
+                else
                 {
                     if (callbackFunction != null)
                     {
@@ -368,7 +367,7 @@ namespace Quadevel
                 }
             }
 
-            url.Replace("\r\n", "\n");
+            url = url.Replace("\r\n", "\n");
             // EscapeUriString leaves '#' as is, so it is encoded by hand to stop it being read as
             // a fragment marker.
             url = Uri.EscapeUriString(url).Replace("#", "%23");
@@ -407,7 +406,7 @@ namespace Quadevel
 
             }
 
-            url.Replace("\r\n", "\n");
+            url = url.Replace("\r\n", "\n");
             url = Uri.EscapeUriString(url).Replace("#", "%23");
 
             return url;

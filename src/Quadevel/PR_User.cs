@@ -495,6 +495,7 @@ namespace Quadevel
 					// AccessToken keeps its value.
 					PR_Profile.User = "";
 					PR_Profile.Player = "";
+					GlobalVariables.User = new PR_User();
 					PR_Profile.SaveUser();
 				}
 			}

@@ -147,7 +147,7 @@ namespace Quadevel
 
 				var layoutParams = new FrameLayout.LayoutParams(
 					FrameLayout.LayoutParams.MatchParent,
-					PxToDp(view, height),
+					height,
 					GravityFlags.NoGravity
 				);
 				layoutParams.SetMargins(10, 10, 10, 10);
@@ -357,7 +357,7 @@ namespace Quadevel
 		{
 			var uri = Android.Net.Uri.Parse("mailto:" + emailAddress);
 			var intent = new Intent(Intent.ActionView);
-			intent.PutExtra("subject", subject);
+			intent.PutExtra(Intent.ExtraSubject, subject);
 			intent.SetData(uri);
 			activity.StartActivity(intent);
 		}
@@ -392,8 +392,8 @@ namespace Quadevel
 			Intent intent = new Intent(Intent.ActionView);
 			intent.SetData(Android.Net.Uri.Parse(url));
 			intent.SetFlags(ActivityFlags.GrantReadUriPermission);
-			intent.SetFlags(ActivityFlags.NewTask);
-			intent.SetFlags(ActivityFlags.ClearWhenTaskReset);
+			intent.AddFlags(ActivityFlags.NewTask);
+			intent.AddFlags(ActivityFlags.ClearWhenTaskReset);
 			context.StartActivity(intent);
 		}
 

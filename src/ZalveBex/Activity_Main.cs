@@ -86,10 +86,10 @@ namespace ZalveBex
             if (toolbar != null)
             {
                 SetSupportActionBar(toolbar);
-                // Home as up is off here; the home button is still handled in
-                // OnOptionsItemSelected to open the drawer.
-                SupportActionBar.SetDisplayHomeAsUpEnabled(false);
-                SupportActionBar.SetHomeButtonEnabled(false);
+                // The home button shows the menu indicator; OnOptionsItemSelected opens the
+                // drawer with it.
+                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+                SupportActionBar.SetHomeButtonEnabled(true);
             }
 
             bottomNavigation = FindViewById<Android.Support.Design.Widget.BottomNavigationView>(Resource.Id.bottom_navigation);

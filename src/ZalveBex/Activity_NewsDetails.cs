@@ -55,10 +55,9 @@ namespace ZalveBex
         FacebookCallback<SharerResult> shareCallback;
 
         /// <summary>
-        /// Static, so only one dialog is reachable at a time. Each OnCreate replaces it with one
-        /// bound to the newest instance and its callback manager.
+        /// Each screen's own dialog, bound in OnCreate to this instance and its callback manager.
         /// </summary>
-        public static ShareDialog shareDialog;
+        public ShareDialog shareDialog;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -142,8 +141,7 @@ namespace ZalveBex
             if (!isLiked)
             {
                 // The local table is updated before the request, so the colour changes at once.
-                // callbackSocial re-reads the table only on a 200 response; on any other status
-                // the local change stays as it is.
+                // On any status but 200, callbackSocial goes back to the stored user's likes.
                 GlobalVariables.User.likesTable[news.my_id] = true;
             }
             else
@@ -541,9 +539,9 @@ namespace ZalveBex
         {
             RunOnUiThread(() =>
             {
-                // Uses GlobalVariables.news, which callbackNews keeps equal to news. No callback
-                // is passed, so the result of the share report is ignored.
-                PR_News.ShareNews(GlobalVariables.news.my_id, null);
+                // Reports the item this screen shows. No callback is passed, so the result of the
+                // share report is ignored.
+                PR_News.ShareNews(news.my_id, null);
             });
         }
 
@@ -571,12 +569,11 @@ namespace ZalveBex
 
             RunOnUiThread(() =>
             {
-                // The local like state was already changed in OnLikeClicked. This only redraws
-                // from that table, without animation, on success.
-                if ((int)response.StatusCode == 200)
-                {
-                    ApplyLike(PR_User.HasLiked(news.my_id), false);
-                }
+                // The local like state was already changed in OnLikeClicked. A failed request
+                // restores the stored user's likes; then the colour is redrawn, without animation.
+                if ((int)response.StatusCode != 200)
+                    GlobalVariables.User = PR_User.User;
+                ApplyLike(PR_User.HasLiked(news.my_id), false);
             });
 
             return 0;

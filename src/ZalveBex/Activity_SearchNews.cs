@@ -114,8 +114,9 @@ namespace ZalveBex
         void OnSearch(object sender, Android.Support.V7.Widget.SearchView.QueryTextSubmitEventArgs e)
         {
             // Going back to page 0 makes callbackItems replace the old results instead of
-            // appending to them.
+            // appending to them, and the new query may have pages left again.
             this.curPageNo = 0;
+            this.bNoDataLeft = false;
             GlobalVariables.searchQuery = e.Query;
             this.LoadItems();
         }
@@ -156,10 +157,9 @@ namespace ZalveBex
                     JArray arrJson = PR_Resource.LoadDataArray(response.Content, out rCode);
                     if (rCode == 200)
                     {
-                        // Old results are cleared only when this is the first page and it returned
-                        // rows. An empty first page leaves the previous list on screen, and later
+                        // The first page replaces the old results, even when it is empty; later
                         // pages append.
-                        if (arrJson.Count > 0 && this.curPageNo <= 0)
+                        if (this.curPageNo <= 0)
                         {
                             this.items.Clear();
                         }

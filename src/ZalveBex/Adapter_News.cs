@@ -40,8 +40,8 @@ namespace ZalveBex
         private Activity curActivity;
 
         /// <summary>
-        /// Set on every bind and used by ApplyLike and ApplyTitle. These act on whichever holder
-        /// was bound last, not on the tapped row.
+        /// Set on every bind and used by ApplyTitle, which acts on whichever holder was bound
+        /// last.
         /// </summary>
         MyViewHolder myHolder;
         /// <summary>
@@ -113,7 +113,7 @@ namespace ZalveBex
             };
             // Listeners are attached once per holder. Binding reuses holders, so attaching them
             // there would make them fire repeatedly.
-            recCell.InitialiseListeners(OnMore, OnLike, OnShare, OnComment);
+            recCell.InitialiseListeners(OnMore, position => OnLike(recCell, position), OnShare, OnComment);
             return recCell;
         }
 
@@ -186,19 +186,18 @@ namespace ZalveBex
         }
 
         /// <summary>
-        /// Only news.my_id is read. The myHolder parameter is not used; ApplyLike colours the field
-        /// holder.
+        /// Only news.my_id is read; ApplyLike colours the given holder.
         /// </summary>
         private void CheckLiked(PR_News news, MyViewHolder myHolder)
         {
-            ApplyLike(PR_User.HasLiked(news.my_id));
+            ApplyLike(myHolder, PR_User.HasLiked(news.my_id));
         }
 
         /// <summary>
         /// Red marks a liked post and DarkSlateGray an unliked one. The animation plays only when
         /// the user taps, never on bind.
         /// </summary>
-        void ApplyLike(bool isLiked, bool bShowAnimation = false)
+        void ApplyLike(MyViewHolder myHolder, bool isLiked, bool bShowAnimation = false)
         {
             if (isLiked)
             {
@@ -234,10 +233,13 @@ namespace ZalveBex
         }
         /// <summary>
         /// Subscribers are told first. Then the local like state is flipped, so a subscriber still
-        /// sees the state from before the tap.
+        /// sees the state from before the tap. A row without a position (a pending change) is
+        /// ignored.
         /// </summary>
-        void OnLike(int position)
+        void OnLike(MyViewHolder myHolder, int position)
         {
+            if (position == RecyclerView.NoPosition)
+                return;
             if (OnLikeClicked != null)
                 OnLikeClicked(this, position);
 
@@ -256,7 +258,7 @@ namespace ZalveBex
 
             // The UI shows the new state, which is the opposite of the value read before the
             // toggle.
-            ApplyLike(!hasLiked,true);
+            ApplyLike(myHolder, !hasLiked,true);
         }
         void OnShare(int position)
         {

@@ -97,7 +97,7 @@ namespace ZalveBex
 			if (refresher != null)
 				refresher.Refreshing = false;
 			bLoading = false;
-			Activity.RunOnUiThread(() =>
+			Activity?.RunOnUiThread(() =>
 			{
 				if (response.StatusCode == System.Net.HttpStatusCode.OK)
 				{
@@ -125,7 +125,7 @@ namespace ZalveBex
 							adapter_Category = new Adapter_Category(items);
 							adapter_Category.ItemClick += ItemClicked;
 							viewItems.SetAdapter(adapter_Category);
-							viewItems.AddItemDecoration(new GridSpacingItemDecoration(3, 10, true));
+							viewItems.AddItemDecoration(new GridSpacingItemDecoration(gridColumnCount, 10, true));
 						}
 						adapter_Category.NotifyDataSetChanged();
 

@@ -88,7 +88,7 @@ namespace ZalveBex
 			// toast and sets bLoadedFromCache.
 			if (response == null || response.StatusCode != System.Net.HttpStatusCode.OK)
 			{
-				Activity.RunOnUiThread(() =>
+				Activity?.RunOnUiThread(() =>
 				{
 					bLoadedFromCache = true;
 					Toast.MakeText(Activity, "No Internet Connection", ToastLength.Long).Show();
@@ -96,7 +96,7 @@ namespace ZalveBex
 				return 0;
 			}
 
-			Activity.RunOnUiThread(() =>
+			Activity?.RunOnUiThread(() =>
 			{
 
 				int statusCode = -1;

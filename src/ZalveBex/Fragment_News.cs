@@ -63,6 +63,14 @@ namespace ZalveBex
 			return fragment;
 		}
 
+		/// <summary>
+		/// The one the system calls when it re-creates the fragment; the filters come back from
+		/// the arguments in OnCreate.
+		/// </summary>
+		public Fragment_News()
+		{
+		}
+
 		public Fragment_News(string news_type_id = "", string category_news_id = "", string tag_id = "", string order_by = "posted_at", int order = -1)
 		{
 			this.news_type_id = news_type_id;
@@ -70,11 +78,25 @@ namespace ZalveBex
 			this.tag_id = tag_id;
 			this.order_by = order_by;
 			this.order = order;
+			Arguments = new Bundle();
+			Arguments.PutString("news_type_id", news_type_id);
+			Arguments.PutString("category_news_id", category_news_id);
+			Arguments.PutString("tag_id", tag_id);
+			Arguments.PutString("order_by", order_by);
+			Arguments.PutInt("order", order);
 		}
 
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
+			if (Arguments != null)
+			{
+				news_type_id = Arguments.GetString("news_type_id");
+				category_news_id = Arguments.GetString("category_news_id");
+				tag_id = Arguments.GetString("tag_id");
+				order_by = Arguments.GetString("order_by");
+				order = Arguments.GetInt("order");
+			}
 
 			callbackManager = CallbackManagerFactory.Create();
 			// This local variable hides the shareCallback field, so the field stays null and only
@@ -240,7 +262,7 @@ namespace ZalveBex
 			if (refresher != null)
 				refresher.Refreshing = false;
 			bLoading = false;
-			Activity.RunOnUiThread(() =>
+			Activity?.RunOnUiThread(() =>
 			{
 				if (response.StatusCode == System.Net.HttpStatusCode.OK)
 				{

@@ -133,7 +133,7 @@ namespace ZalveBex
 			bLoading = false;
 			// The list and the adapter are changed only inside this UI-thread block, whatever
 			// thread the response arrives on.
-			Activity.RunOnUiThread(() =>
+			Activity?.RunOnUiThread(() =>
 			{
 				if (response.StatusCode == System.Net.HttpStatusCode.OK)
 				{
@@ -162,7 +162,7 @@ namespace ZalveBex
 							adapter_News = new Adapter_NewsType(items);
 							adapter_News.ItemClick += ItemClicked;
 							viewItems.SetAdapter(adapter_News);
-							viewItems.AddItemDecoration(new GridSpacingItemDecoration(3, 10, true));
+							viewItems.AddItemDecoration(new GridSpacingItemDecoration(gridColumnCount, 10, true));
 						}
 						adapter_News.NotifyDataSetChanged();
 

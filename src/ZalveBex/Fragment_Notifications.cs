@@ -60,17 +60,29 @@ namespace ZalveBex
 		}
 
 		/// <summary>
+		/// The one the system calls when it re-creates the fragment; the type comes back from the
+		/// arguments in OnCreate.
+		/// </summary>
+		public Fragment_Notifications()
+		{
+		}
+
+		/// <summary>
 		/// The default empty type falls to the default case in LoadItems, so no request is made and
 		/// the list stays empty.
 		/// </summary>
 		public Fragment_Notifications(string type = "")
 		{
 			this.type = type;
+			Arguments = new Bundle();
+			Arguments.PutString("type", type);
 		}
 
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
+			if (Arguments != null)
+				type = Arguments.GetString("type");
 
 			callbackManager = CallbackManagerFactory.Create();
 			// The static shareDialog is replaced each time any instance is created, so the last
@@ -166,7 +178,7 @@ namespace ZalveBex
 			if (refresher != null)
 				refresher.Refreshing = false;
 			bLoading = false;
-			Activity.RunOnUiThread(() =>
+			Activity?.RunOnUiThread(() =>
 			{
 				if (response.StatusCode == System.Net.HttpStatusCode.OK)
 				{

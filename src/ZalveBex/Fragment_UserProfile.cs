@@ -69,6 +69,7 @@ namespace ZalveBex
 			txtName.Text = GlobalVariables.User.name;
 			txtEmail.Text = GlobalVariables.User.email;
 			btnLogout.Clickable = true;
+			btnLogout.Click -= onLogout;
 			btnLogout.Click += onLogout;
 
 			imgProfile = view.FindViewById<ImageView>(Resource.Id.imgProfileAvatar);

@@ -77,6 +77,7 @@ namespace Quadevel.Tests
             PR_User.Logout();
             Until(() => { PR_Profile.LoadSettings(); return !PR_User.LoggedIn; }, "Logout's own handler empties the stored user");
             Assert.Equal("", PR_Profile.User);
+            Assert.Equal("", GlobalVariables.User.email);
             One(cb => PR_User.GetUserInfo(cb), 401);
         }
 
@@ -94,7 +95,8 @@ namespace Quadevel.Tests
             Assert.Contains(List(cb => PR_NewsSite.GetData(cb)), j => new PR_NewsSite((JObject)j).website == "https://www.world-wire.example");
             Assert.Equal(7, List(cb => PR_PageType.GetData(cb)).Count);
             Assert.Equal(4, List(cb => PR_AdsPlacement.GetData(cb)).Count);
-            Assert.Equal("main-top", new PR_Advertisement((JObject)List(cb => PR_Advertisement.GetData(cb))[0]).slug);
+            PR_Advertisement advertisement = new PR_Advertisement((JObject)List(cb => PR_Advertisement.GetData(cb)).Single());
+            Assert.Equal(("golden-land-travel", "main-top"), (advertisement.slug, advertisement.ads_placement.ParseString("slug")));
 
             PR_AnalyticsNews top = new PR_AnalyticsNews((JObject)List(cb => PR_AnalyticsNews.GetData(cb))[0]);
             Assert.Equal(News2, top.news_id);
@@ -147,6 +149,14 @@ namespace Quadevel.Tests
             Assert.True(File.Exists(Path.Combine(appData, UrlShortener.Decode(url) + ".data")));
             PR_CacheManager.ClearData();
             Assert.Equal("", File.ReadAllText(Path.Combine(appData, "engagements-caches.data")));
+            string mp3 = Path.Combine(appData, UrlShortener.Decode(url) + ".mp3"), png = Path.Combine(appData, "avatar.png");
+            File.WriteAllBytes(mp3, new byte[2000]);
+            File.WriteAllBytes(png, new byte[10]);
+            Assert.True(PR_CacheManager.DestroyCachedMP3(url));
+            Assert.False(File.Exists(mp3));
+            File.WriteAllBytes(mp3, new byte[2000]);
+            Assert.True(PR_CacheManager.ClearCachedMP3());
+            Assert.Equal((false, true), (File.Exists(mp3), File.Exists(png)));
 
             PR_OfflineCacheManager.SaveDataToFile(url, "{}");
             Assert.True(PR_OfflineCacheManager.HasDataExist(url));
@@ -169,7 +179,7 @@ namespace Quadevel.Tests
             Localisation.Initialise();
             Assert.Equal(ELanguage.English, Localisation.Language);
             Assert.Equal("Comment", Localisation.GetText("comment", ELanguage.English));
-            Assert.Equal("မှတ်ချက်", Localisation.GetText("comment"));
+            Assert.Equal("Comment", Localisation.GetText("comment"));
             Assert.Equal("မွတ္ခ်က္", Localisation.GetText("comment", ELanguage.Unicode));
             PR_Profile.FontType = "Unicode";
             Assert.Equal("မှတ်ချက်", Localisation.GetText("comment", ELanguage.Zawgyi));
@@ -245,7 +255,7 @@ namespace Quadevel.Tests
             Assert.Contains("opened android.intent.action.VIEW sms:09123 sms_body=\"hi\"", screen);
             Assert.Contains("sms to 09123 \"hello\"", screen);
             Assert.Contains("toast \"Message Sent\"", screen);
-            Assert.Contains("opened android.intent.action.VIEW mailto:a@example.com subject=\"Greetings\"", screen);
+            Assert.Contains("opened android.intent.action.VIEW mailto:a@example.com android.intent.extra.SUBJECT=\"Greetings\"", screen);
             Assert.Single(screen.Split('\n'), l => l.StartsWith("opened android.intent.action.VIEW https:"));
         }
 

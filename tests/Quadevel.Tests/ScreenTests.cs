@@ -130,7 +130,7 @@ namespace Quadevel.Tests
             screen = Do("nav popular_news", s => s.Contains("popular_news \"Popular\" *") && s.Contains("row 0"));
             Assert.Equal(new[] { RainMm, Leaders }, Titles(screen).Take(2));
 
-            screen = device.Do("drawer");
+            screen = device.Do("menu home");
             Assert.Contains("txtName \"Aung Aung\"", screen);
             Assert.Contains("txtEmail \"aung@example.com\"", screen);
             Assert.StartsWith("Activity_UserProfile ", device.Do("tap imgProfile"));
@@ -233,6 +233,12 @@ namespace Quadevel.Tests
         public void RowActions_LikeShareAndCommentFromTheList()
         {
             SignIn();
+            // The tapped row takes the new colour at once, whichever row was bound last.
+            TextView firstLike = device.TopActivity.FindViewById<TextView>(ZalveBex.Resource.Id.txtLike);
+            Assert.Equal(Android.Graphics.Color.Red.ToArgb(), firstLike.CurrentTextColor);
+            device.TopActivity.FindViewById<ImageButton>(ZalveBex.Resource.Id.btnLike).PerformClick();
+            Assert.Equal(Android.Graphics.Color.DarkSlateGray.ToArgb(), firstLike.CurrentTextColor);
+            Do("show", s => s.Contains("toast \"Success\""));
             Assert.Contains("toast \"Success\"", Do("tap btnLike 2", s => s.Contains("toast")));
             Assert.Equal(1, (int)ServerNews(News3)["likes_count"]);
             Assert.True(PR_User.HasLiked(News3));
@@ -277,10 +283,15 @@ namespace Quadevel.Tests
             SignIn();
             string screen = Do("search yangon", s => s.StartsWith("Activity_SearchNews") && s.Contains("row 1"));
             Assert.Equal(new[] { Rain, "Shipping company opens a Yangon office" }, Titles(screen));
+            device.Do("scroll");
             screen = Do("search Mandalay", s => !s.Contains("row 1"));
             Assert.Equal(new[] { "Mandalay book fair opens its doors" }, Titles(screen));
             screen = Do("search \u101B\u1014\u1039\u1000\u102F\u1014\u1039", s => !s.Contains("Mandalay"));
             Assert.Equal(new[] { RainMm }, Titles(screen));
+            // A search after one that reached its end still pages; one with no results empties the list.
+            Do("search a", s => s.Contains("row 9"));
+            Assert.Equal(20, Titles(Do("scroll", s => s.Contains("row 19"))).Count);
+            Assert.Empty(Rows(Do("search qqq", s => !s.Contains("row 0"))));
         }
 
         // 9. Subscriptions: the feed of subscribed types and categories; a tap toggles a subscription's tick.

@@ -87,6 +87,7 @@ namespace Android.Content
         public const string ActionCall = "android.intent.action.CALL";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
+        public const string ExtraSubject = "android.intent.extra.SUBJECT";
 
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
@@ -128,6 +129,12 @@ namespace Android.Content
         public Intent SetFlags(ActivityFlags flags)
         {
             Flags = flags;
+            return this;
+        }
+
+        public Intent AddFlags(ActivityFlags flags)
+        {
+            Flags |= flags;
             return this;
         }
 

@@ -27,6 +27,9 @@ namespace Android.Support.V4.App
 
         public View View { get; internal set; }
 
+        /// <summary>What the fragment was made with; Android hands it back to a re-created fragment.</summary>
+        public Bundle Arguments { get; set; }
+
         internal bool created;
 
         public virtual void OnCreate(Bundle savedInstanceState)

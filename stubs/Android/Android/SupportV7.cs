@@ -60,8 +60,12 @@ namespace Android.Support.V7.App
             set { if (toolbar != null) toolbar.Subtitle = value; else subtitle = value; }
         }
 
+        /// <summary>Whether the bar shows its home/up button (the Device taps it with `menu home`).</summary>
+        internal bool HomeShown { get; private set; }
+
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
         {
+            HomeShown = showHomeAsUp;
         }
 
         public void SetHomeButtonEnabled(bool enabled)
@@ -171,6 +175,8 @@ namespace Android.Support.V7.Widget
     /// <summary>Lists every item: one bound holder per item, its view a child (row) of the list.</summary>
     public class RecyclerView : ViewGroup
     {
+        public const int NoPosition = -1;
+
         Adapter adapter;
         LayoutManager layout;
         readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();

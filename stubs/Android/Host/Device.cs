@@ -379,7 +379,9 @@ namespace Android.Host
                 case "menu":
                     {
                         IMenuItem item = rest == "home" ? new MenuItem(Android.Resource.Id.Home, null) : Items(top.optionsMenu).FirstOrDefault(i => AppResources.IdName(i.ItemId) == rest);
-                        if (item == null) AddReport("? no menu item " + rest);
+                        Android.Support.V7.App.AppCompatActivity compat = top as Android.Support.V7.App.AppCompatActivity;
+                        if (rest == "home" && compat != null && compat.SupportActionBar?.HomeShown != true) AddReport("? no home button");
+                        else if (item == null) AddReport("? no menu item " + rest);
                         else top.OnOptionsItemSelected(item);
                         break;
                     }
