@@ -177,12 +177,13 @@ namespace Android.Host
             }
         }
 
-        /// <summary>Waits until no UI work is queued or running and no HTTP request is open, for QuietMs (at most SettleMs).</summary>
+        /// <summary>Waits until no UI or thread-pool work is queued, none is running on the UI thread and no HTTP request is open, for QuietMs (at most SettleMs).</summary>
         void Settle()
         {
             long until = clock.ElapsedMilliseconds + SettleMs;
             while (clock.ElapsedMilliseconds < until && crash == null)
             {
+                if (ThreadPool.PendingWorkItemCount > 0) Interlocked.Exchange(ref lastWork, clock.ElapsedMilliseconds);
                 long quiet = Math.Min(clock.ElapsedMilliseconds - Interlocked.Read(ref lastWork), HttpWatch.MsSinceChange);
                 if (queue.Count == 0 && busy == 0 && HttpWatch.Open == 0 && quiet >= QuietMs) return;
                 Thread.Sleep(20);
