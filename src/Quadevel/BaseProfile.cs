@@ -37,11 +37,9 @@ namespace Quadevel
 				// UserProfileStr must hold a JSON object containing "user". Parsing throws if the
 				// string is not a JSON object.
 				JObject jsonObject = JObject.Parse(UserProfileStr);
-				JObject UserData = jsonObject.ParseHashtable("user");
-				JArray StatsData = jsonObject.ParseArray("related_stat");
+				JObject userData = jsonObject.ParseHashtable("user");
 
-				PR_User returns = new PR_User(UserData);
-				return returns;
+				return new PR_User(userData);
 			}
 		}
 

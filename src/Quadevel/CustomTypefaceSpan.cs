@@ -29,8 +29,6 @@ namespace Quadevel
 
 		private static void ApplyCustomTypeFace(Paint paint, Typeface tf)
 		{
-			Android.Graphics.Typeface oldTypeFace = paint.Typeface;
-
 			paint.SetTypeface(tf);
 		}
 	}

@@ -70,7 +70,7 @@ namespace Quadevel
 			if (textID == null)
 				return textID;
 
-			return GetLocalisedText (textID.ToString(), language, bForce);
+			return GetLocalisedText (textID, language, bForce);
 		}
 
 		public static void ChangeLanguage(ELanguage language)
@@ -92,14 +92,12 @@ namespace Quadevel
 			}
 
 			JObject jo = JsonConvert.DeserializeObject<JObject> (dataString);
-			JArray localisationArray = new JArray ();
 
 			// Expects a top-level "Sheet1" array of objects, each with ID, EN, UNICODE and ZAWGYI.
-			localisationArray = jo.ParseArray ("Sheet1");
+			JArray localisationArray = jo.ParseArray ("Sheet1");
 
 			foreach (JObject data in localisationArray) {
-				string id = "";
-				id = data["ID"].ToString();
+				string id = data["ID"].ToString();
 
 				LanguageText txt = new LanguageText ();
 				txt.SetData (data);
@@ -141,20 +139,20 @@ namespace Quadevel
 				language = Language;
 			if (language != ELanguage.None) {
 				if (language == ELanguage.English)
-					returns = languageString.English.ToString ();
+					returns = languageString.English;
 				else if (bForce == false) {
 					if (PR_Profile.FontType == "Unicode")				
-						returns = languageString.Unicode.ToString ();
+						returns = languageString.Unicode;
 					else
-						returns = languageString.Zawgyi.ToString ();
+						returns = languageString.Zawgyi;
 				} else {
 					if (language == ELanguage.Unicode)
-						returns = languageString.Unicode.ToString ();
+						returns = languageString.Unicode;
 					else
-						returns = languageString.Zawgyi.ToString ();
+						returns = languageString.Zawgyi;
 				}
 			} else {
-				returns = languageString.Unicode.ToString ();
+				returns = languageString.Unicode;
 			}
 		
 			return returns;

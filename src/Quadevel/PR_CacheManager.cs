@@ -38,14 +38,14 @@ namespace Quadevel
 			string requestPath = (GetApplicationPath () + "/" + url);
 
 			if (IsFileExist (requestPath)) {
-				FileInfo imgSize = new FileInfo (requestPath);
+				FileInfo mp3File = new FileInfo (requestPath);
 
 				// A file of 1000 bytes or less counts as incomplete and is deleted, so later
 				// checks return false until it is fetched again.
-				if (imgSize.Length > 1000) {
+				if (mp3File.Length > 1000) {
 					return true;
 				} else {
-					imgSize.Delete ();
+					mp3File.Delete ();
 				}
 			}
 
@@ -139,9 +139,7 @@ namespace Quadevel
 
 		public static string GetApplicationPath()
 		{
-			string strReturns = "";
-			strReturns = System.Environment.GetFolderPath (System.Environment.SpecialFolder.ApplicationData);
-			return strReturns;
+			return System.Environment.GetFolderPath (System.Environment.SpecialFolder.ApplicationData);
 		}
 
 

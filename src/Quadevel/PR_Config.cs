@@ -26,11 +26,10 @@ namespace Quadevel
                     var random = new Random();
                     // Twelve characters drawn from a 34-character alphabet that leaves out 'O' and
                     // '0', giving 34^12 possible ids.
-                    var res = new string(Enumerable.Repeat(_chars, 12).Select(s => s[random.Next(s.Length)]).ToArray());
-                    string guid = res.ToString();
-                    PR_Profile.GenericUserId = guid;
+                    string newId = new string(Enumerable.Repeat(_chars, 12).Select(s => s[random.Next(s.Length)]).ToArray());
+                    PR_Profile.GenericUserId = newId;
                     PR_Profile.SaveGenericUserId();
-                    return guid;
+                    return newId;
                 }
                 else {
                     return PR_Profile.GenericUserId;

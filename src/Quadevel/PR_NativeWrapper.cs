@@ -190,8 +190,8 @@ namespace Quadevel {
 		}
 
 		/// <summary>
-		/// The list is joined with commas, but i is never incremented, so every element, including
-		/// the first, follows a comma; the result is not used.
+		/// The list is meant to be joined with commas, but i is never incremented, so every element
+		/// takes the first branch and the names run together; the result is not used.
 		/// </summary>
 		public static int RequestPermissions(string[] permissions) {
 			StringBuilder sb = new StringBuilder();

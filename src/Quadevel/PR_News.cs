@@ -109,8 +109,6 @@ namespace Quadevel {
 			images					= PR_Utility.ParseHashtable(data, "images");
 			category_news			= PR_Utility.ParseArray(data, "category_news");
 			category_news_ids		= PR_Utility.ParseArray(data, "category_news_ids");
-			// Parses the same key twice, with the same result.
-			category_news_ids		= PR_Utility.ParseArray(data, "category_news_ids");
 			titles					= PR_Utility.ParseArray(data, "titles");
 			descriptions			= PR_Utility.ParseArray(data, "descriptions");
 			image_urls				= PR_Utility.ParseArray(data, "image_urls");
@@ -135,14 +133,14 @@ namespace Quadevel {
 		public void ProcessTexts(){
 			title = Lordatec.MMText.MMText.processText (title, 1, true, false);
 			description = Lordatec.MMText.MMText.processText (description, 1, true, false);
-			JArray temp = new JArray();
+			JArray processedTitles = new JArray();
 			// The foreach casts each element to string, so a non-string entry such as a nested
 			// object throws.
-			foreach(string t in titles){ string str = Lordatec.MMText.MMText.processText(t, 1, true, false); temp.Add(str); }
-			JArray temp2 = new JArray();
-			foreach(string t in descriptions){ string str = Lordatec.MMText.MMText.processText(t, 1, true, false); temp2.Add(str); }
-			titles = temp;
-			descriptions = temp2;
+			foreach(string t in titles){ processedTitles.Add(Lordatec.MMText.MMText.processText(t, 1, true, false)); }
+			JArray processedDescriptions = new JArray();
+			foreach(string t in descriptions){ processedDescriptions.Add(Lordatec.MMText.MMText.processText(t, 1, true, false)); }
+			titles = processedTitles;
+			descriptions = processedDescriptions;
 		}
 		
 		//staic funtions
@@ -339,7 +337,7 @@ namespace Quadevel {
 				if(code == 200){
 					// Saves the returned user, then copies PR_User.User into GlobalVariables. That
 					// order assumes PR_User.User reflects what was just saved.
-					PR_Profile.User = (the_user).toJson();
+					PR_Profile.User = the_user.toJson();
 					PR_Profile.SaveUser();
 					GlobalVariables.User				= PR_User.User;
 				}

@@ -38,8 +38,8 @@ namespace Quadevel
 
 		public static void GetData (Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_NewsSite 			_myProfile		= new PR_NewsSite();
-			_myProfile.GetDataInternal (callbackFunction);
+			PR_NewsSite 			newsSite		= new PR_NewsSite();
+			newsSite.GetDataInternal (callbackFunction);
 		}
 
 		/// <summary>

@@ -46,18 +46,18 @@ namespace Quadevel {
 		public static void GetPublicNotifications(string order_by="updated_at", 
 		                                     int order = -1, int page_index = 0, int count_per_page = 10,Func<IRestResponse, int> callbackFunction = null){
 			// Each static call uses a new instance, so overlapping requests share no state.
-			PR_Notification social_post = new PR_Notification ();
-			social_post.GetPublicNotificationsInternal (order_by,  order, page_index, count_per_page, callbackFunction);
+			PR_Notification notification = new PR_Notification ();
+			notification.GetPublicNotificationsInternal (order_by,  order, page_index, count_per_page, callbackFunction);
 		}
 		public static void GetFollowerNotifications(string order_by="updated_at", 
 		                                         int order = -1, int page_index = 0, int count_per_page = 10,Func<IRestResponse, int> callbackFunction = null){
-			PR_Notification social_post = new PR_Notification ();
-			social_post.GetFollowerNotificationsInternal (order_by,  order, page_index, count_per_page, callbackFunction);
+			PR_Notification notification = new PR_Notification ();
+			notification.GetFollowerNotificationsInternal (order_by,  order, page_index, count_per_page, callbackFunction);
 		}
 		public static void GetMyNotifications(string order_by="updated_at", 
 		                                    int order = -1, int page_index = 0, int count_per_page = 10,Func<IRestResponse, int> callbackFunction = null){
-			PR_Notification social_post = new PR_Notification ();
-			social_post.GetMyNotificationsInternal (order_by,  order, page_index, count_per_page, callbackFunction);
+			PR_Notification notification = new PR_Notification ();
+			notification.GetMyNotificationsInternal (order_by,  order, page_index, count_per_page, callbackFunction);
 		}
 
 		/// <summary>

@@ -96,10 +96,7 @@ namespace Quadevel
         }
 
         public static string GetApplicationPath() {
-            string path = "";
-            path = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/";
-
-            return path;
+            return System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/";
         }
 	}
 }

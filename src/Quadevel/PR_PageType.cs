@@ -36,8 +36,8 @@ namespace Quadevel
 
 		public static void GetData (Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_PageType 			_myProfile		= new PR_PageType();
-			_myProfile.GetDataInternal (callbackFunction);
+			PR_PageType 			pageType		= new PR_PageType();
+			pageType.GetDataInternal (callbackFunction);
 		}
 
 		/// <summary>

@@ -72,10 +72,7 @@ namespace Quadevel
 				if(returnJSON != null && returnJSON["message"] != null && returnJSON["code"] != null)
 				{
 					statusCode 			= PR_Utility.ParseInt(returnJSON, "code");
-					JObject 	jsonMsg		= PR_Utility.ParseHashtable(returnJSON, "message");
-					{
-						return jsonMsg;
-					}
+					return PR_Utility.ParseHashtable(returnJSON, "message");
 				}
 			} 
 			catch (Exception e){}
@@ -95,10 +92,7 @@ namespace Quadevel
 				returnJSON = JObject.Parse (strContent);
 				if (returnJSON != null && returnJSON ["message"] != null && returnJSON ["code"] != null) {
 					statusCode = PR_Utility.ParseInt (returnJSON, "code");
-					JObject jsonMsg		= PR_Utility.ParseHashtable(returnJSON, "message");
-					{
-						return jsonMsg;
-					}
+					return PR_Utility.ParseHashtable(returnJSON, "message");
 				}
 			} catch (Exception e) {
 			}

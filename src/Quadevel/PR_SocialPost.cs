@@ -71,56 +71,56 @@ namespace Quadevel {
 		/// </summary>
 		public static void AddNewPost (string title, string descrption, string type, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.AddNewPostInternal (title, descrption, type, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.AddNewPostInternal (title, descrption, type, callbackFunction);
 		}
 
 		public static void DeletePost (string social_post_id, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.DeletePostInternal (social_post_id, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.DeletePostInternal (social_post_id, callbackFunction);
 		}
 
 		public static void UpdatePost (string social_post_id, string title, string descrption, string type, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.UpdatePostInternal (social_post_id, title, descrption, type, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.UpdatePostInternal (social_post_id, title, descrption, type, callbackFunction);
 		}
 
 		public static void GetSocialPosts (List<string> user_ids, string application_id, string type = "", string order_by = "updated_at", int order = -1, int page_index = 0, int count_per_page = 10, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.GetSocialPostsInternal (user_ids, application_id, type, order_by, order, page_index, count_per_page, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.GetSocialPostsInternal (user_ids, application_id, type, order_by, order, page_index, count_per_page, callbackFunction);
 		}
 
 		public static void GetMyPosts (string application_id, string order_by = "updated_at", int order = -1, int page_index = 0, int count_per_page = 10, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.GetMyPostsInternal (application_id, order_by, order, page_index, count_per_page, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.GetMyPostsInternal (application_id, order_by, order, page_index, count_per_page, callbackFunction);
 		}
 
 		public static void GetPostDetails (string social_post_id, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.GetPostDetailsInternal (social_post_id, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.GetPostDetailsInternal (social_post_id, callbackFunction);
 		}
 
 		public static void LikePost (string social_post_id, bool status, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.LikePostInternal (social_post_id, status, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.LikePostInternal (social_post_id, status, callbackFunction);
 		}
 
 		public static void SharePost (string social_post_id, string title, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.SharePostInternal (social_post_id, title, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.SharePostInternal (social_post_id, title, callbackFunction);
 		}
 
 		public static void CommentPost (string social_post_id, string comment, Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_SocialPost 			_myProfile		= new PR_SocialPost();
-			_myProfile.CommentPostInternal (social_post_id, comment, callbackFunction);
+			PR_SocialPost 			socialPost		= new PR_SocialPost();
+			socialPost.CommentPostInternal (social_post_id, comment, callbackFunction);
 		}
 		//################################################################################################
 		public void AddNewPostInternal (string title, string description, string type, Func<IRestResponse, int> callbackFunction = null)

@@ -44,8 +44,8 @@ namespace Quadevel
 
 		public static void GetData (Func<IRestResponse, int> callbackFunction = null)
 		{
-			PR_Tag 			_myProfile		= new PR_Tag();
-			_myProfile.GetDataInternal (callbackFunction);
+			PR_Tag 			tag		= new PR_Tag();
+			tag.GetDataInternal (callbackFunction);
 		}
 
 		/// <summary>

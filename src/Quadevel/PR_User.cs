@@ -93,14 +93,14 @@ namespace Quadevel
 					// Every read parses the stored friends JSON again and builds new PR_User
 					// objects, because no list is cached.
 					JArray json = PR_Profile.Friends.toJArrayList();
-					ArrayList _returns = new ArrayList();
+					ArrayList friends = new ArrayList();
 
 					foreach(JObject j in json)
 					{
 						PR_User user = new PR_User(j);
-						_returns.Add(user);
+						friends.Add(user);
 					}
-					return _returns;
+					return friends;
 				}
 					
 				return new ArrayList();
@@ -113,14 +113,14 @@ namespace Quadevel
 				if(!string.IsNullOrEmpty(PR_Profile.Friends))
 				{
 					JArray json = PR_Profile.Friends.toJArrayList();
-					ArrayList _returns = new ArrayList();
+					ArrayList friendIds = new ArrayList();
 
 					foreach(JObject j in json)
 					{
 						PR_User user = new PR_User(j);
-						_returns.Add(user.my_id);
+						friendIds.Add(user.my_id);
 					}
-					return _returns;
+					return friendIds;
 				}
 
 				return new ArrayList();

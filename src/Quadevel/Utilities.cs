@@ -121,9 +121,7 @@ namespace Quadevel
 
 		public static string GetPlatform()
 		{
-			var platform = "ios"; //iPhone, iPad
-			platform = "android";
-			return platform;
+			return "android";
 		}
 
 		public static void InitialiseTelephonyService(Activity activity)
