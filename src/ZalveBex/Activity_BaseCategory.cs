@@ -116,18 +116,18 @@ namespace ZalveBex
 			// arrive on another thread.
 			RunOnUiThread (() => {
 				// Any non-200 HTTP or payload code leaves the list untouched and shows nothing.
-				if((int)response.StatusCode == 200){
-					int tcode = -1;
-					JArray array = PR_Resource.LoadDataArray(response.Content, out tcode);
-					if(tcode == 200){
+				if(response.StatusCode == System.Net.HttpStatusCode.OK){
+					int statusCode = -1;
+					JArray array = PR_Resource.LoadDataArray(response.Content, out statusCode);
+					if(statusCode == 200){
 						// An empty or non-first page never clears the list, so later pages append
 						// and an empty response keeps what is shown.
 						if(array.Count > 0 && curPageNo <= 0)
 							items.Clear();
 
 						foreach(JObject jobj in array){
-							PR_News a_item = new PR_News(jobj);
-							items.Add(a_item);
+							PR_News news = new PR_News(jobj);
+							items.Add(news);
 						}
 
 						// The adapter and its handlers are set up only on the first successful
@@ -162,7 +162,7 @@ namespace ZalveBex
 			AndHUD.Shared.Dismiss (null);
 
 			RunOnUiThread (() => {
-				if((int)response.StatusCode == 200){
+				if(response.StatusCode == System.Net.HttpStatusCode.OK){
 					Toast.MakeText (this, "Success", ToastLength.Short).Show();
 				}
 			});

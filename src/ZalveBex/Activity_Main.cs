@@ -98,14 +98,14 @@ namespace ZalveBex
 
             ApplyBottomBarTexts();
 
-            navigationView = FindViewById<NavigationView>(Resource.Id.navigationView);//From the Activity_Main.xml
+            navigationView = FindViewById<NavigationView>(Resource.Id.navigationView);//From activity_main.xml
 
             //for icon and its text in front of each item
             navigationView.ItemIconTintList = null;
             navigationView.SetItemTextAppearance(Resource.Style.NavigationViewStyle);
 
             //Inflates the header view, which is the first child.
-            headerLayout = navigationView.InflateHeaderView(Resource.Layout.activity_main_header);//Inflates the header designed in the Header.axml
+            headerLayout = navigationView.InflateHeaderView(Resource.Layout.activity_main_header);//Inflates the header designed in activity_main_header.xml
 
             //Setting Header realted items i.e. Cklicking over it will take us to profile page
             SetupNavigationHeaderItems(navigationView);

@@ -68,31 +68,31 @@ namespace ZalveBex
 
             // Category IDs are looked up from slugs on every tab switch, before the switch picks
             // which ones to use.
-            string musicSlug = NewsUtility.GetCategoryIDFromSlug("music");
-            string celebritySLug = NewsUtility.GetCategoryIDFromSlug("celebrity");
-            string eventSlug = NewsUtility.GetCategoryIDFromSlug("event");
+            string musicCatID = NewsUtility.GetCategoryIDFromSlug("music");
+            string celebrityCatID = NewsUtility.GetCategoryIDFromSlug("celebrity");
+            string eventCatID = NewsUtility.GetCategoryIDFromSlug("event");
 
             switch (id)
             {
                 case Resource.Id.allNews:
                     // The arguments are news type, category, tag and sort field, in that order.
                     // Type and tag are left empty here.
-                    fragment = Fragment_News.newInstance("", musicSlug, "", "posted_at");
+                    fragment = Fragment_News.newInstance("", musicCatID, "", "posted_at");
                     break;
 
                 case Resource.Id.celebrity:
                     // Two category IDs joined with a comma, for example "3,7", so this list covers
                     // both music and celebrity.
-                    fragment = Fragment_News.newInstance("", musicSlug + "," + celebritySLug, "", "posted_at");
+                    fragment = Fragment_News.newInstance("", musicCatID + "," + celebrityCatID, "", "posted_at");
                     break;
 
                 case Resource.Id.events:
-                    fragment = Fragment_News.newInstance("", eventSlug, "", "posted_at");
+                    fragment = Fragment_News.newInstance("", eventCatID, "", "posted_at");
                     break;
 
                 default:
                     // Used when the id matches no tab, and it shows the same list as All News.
-                    fragment = Fragment_News.newInstance("", musicSlug, "", "posted_at");
+                    fragment = Fragment_News.newInstance("", musicCatID, "", "posted_at");
                     break;
             }
 

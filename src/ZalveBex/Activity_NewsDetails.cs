@@ -97,7 +97,6 @@ namespace ZalveBex
             txtTime = FindViewById<TextView>(Resource.Id.txtNews_Time);
             txtTitle = FindViewById<TextView>(Resource.Id.txtNews_Title);
             txtDescription = FindViewById<TextView>(Resource.Id.txtNews_Desciption);
-            txtReferenceLink = FindViewById<TextView>(Resource.Id.txtNews_ReferenceLink);
 
             CheckBookmark();
             ApplyLike(PR_User.HasLiked(news.my_id));
@@ -111,13 +110,13 @@ namespace ZalveBex
 
             callbackManager = CallbackManagerFactory.Create();
             shareCallback = new FacebookCallback<SharerResult> {
-                HandleSuccess = loginResult => {
+                HandleSuccess = shareResult => {
                     HandleShareSuccess();
                 },
                 HandleCancel = () => {
                     HandleShareCancelled();
                 },
-                HandleError = loginError => {
+                HandleError = shareError => {
                     HandleShareError();
                 }
             };
@@ -571,7 +570,7 @@ namespace ZalveBex
             {
                 // The local like state was already changed in OnLikeClicked. A failed request
                 // restores the stored user's likes; then the colour is redrawn, without animation.
-                if ((int)response.StatusCode != 200)
+                if (response.StatusCode != System.Net.HttpStatusCode.OK)
                     GlobalVariables.User = PR_User.User;
                 ApplyLike(PR_User.HasLiked(news.my_id), false);
             });
@@ -583,7 +582,7 @@ namespace ZalveBex
         {
             // A null response and any non-200 status are both reported as no connection. The HUD
             // is left to its timeout.
-            if (response == null || (int)response.StatusCode != 200)
+            if (response == null || response.StatusCode != System.Net.HttpStatusCode.OK)
             {
                 RunOnUiThread(() =>
                 {

@@ -67,11 +67,11 @@ namespace ZalveBex
 
             this.viewItems.HasFixedSize = true;
 
-            var linearLayout = new Android.Support.V7.Widget.LinearLayoutManager(this);
-            XamarinRecyclerViewOnScrollListener recyclerOnScrollListener = new XamarinRecyclerViewOnScrollListener(linearLayout);
+            var layoutManager = new Android.Support.V7.Widget.LinearLayoutManager(this);
+            XamarinRecyclerViewOnScrollListener recyclerOnScrollListener = new XamarinRecyclerViewOnScrollListener(layoutManager);
             recyclerOnScrollListener.LoadMoreEvent += onLoadMore;
 
-            this.viewItems.SetLayoutManager(linearLayout);
+            this.viewItems.SetLayoutManager(layoutManager);
             this.viewItems.AddOnScrollListener(recyclerOnScrollListener);
 
             var animator = new SlideInUpAnimator(new OvershootInterpolator(1f));
@@ -89,8 +89,8 @@ namespace ZalveBex
             this.MenuInflater.Inflate(Resource.Menu.menu_search, menu);
             IMenuItem item = menu.FindItem(Resource.Id.search);
 
-            var searchItem = MenuItemCompat.GetActionView(item);
-            this.searchView = searchItem.JavaCast<Android.Support.V7.Widget.SearchView>();
+            var actionView = MenuItemCompat.GetActionView(item);
+            this.searchView = actionView.JavaCast<Android.Support.V7.Widget.SearchView>();
 
             this.searchView.QueryTextSubmit += this.OnSearch;
 
@@ -99,8 +99,7 @@ namespace ZalveBex
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            int id = item.ItemId;
-            if (id == 16908332)
+            if (item.ItemId == Android.Resource.Id.Home)
             {
                 this.Finish();
                 return true;

@@ -103,13 +103,11 @@ namespace ZalveBex
 
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
-                    Toast toastMessage = Toast.MakeText(this, "Logged out successfully!", ToastLength.Long);
-                    toastMessage.Show();
+                    Toast.MakeText(this, "Logged out successfully!", ToastLength.Long).Show();
                 }
                 else
                 {
-                    Toast toastMessage = Toast.MakeText(this, response.ErrorMessage, ToastLength.Short);
-                    toastMessage.Show();
+                    Toast.MakeText(this, response.ErrorMessage, ToastLength.Short).Show();
                 }
 
                 // The stored user is cleared whether or not the server call succeeded, so the app

@@ -38,9 +38,9 @@ namespace ZalveBex
         /// The list is stored by reference, so the caller owns it and must notify after changing
         /// it.
         /// </summary>
-        public Adapter_Comment(List<PR_Comment> news)
+        public Adapter_Comment(List<PR_Comment> comments)
         {
-            mComments = news;
+            mComments = comments;
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)

@@ -80,11 +80,11 @@ namespace ZalveBex
             try
             {
                 // The user_info data stores the commenter's Facebook id under the "fb_id" key.
-                string newsIcon = PR_Utility.ParseString(mComments[position].user_info, "fb_id");
+                string fbId = PR_Utility.ParseString(mComments[position].user_info, "fb_id");
                 // This builds the Graph API profile picture address for that id. For example, id
                 // 42 gives ".../42/picture?type=large". The string is never empty, even when the
                 // id is.
-                string url_final = string.Format("http://graph.facebook.com/{0}/picture?type={1}", newsIcon, "large");
+                string url_final = string.Format("http://graph.facebook.com/{0}/picture?type={1}", fbId, "large");
                 if (myHolder.imgIcon != null && !string.IsNullOrEmpty(url_final))
                 {
                     // Picasso shows the profile drawable while loading and on failure. A bad or

@@ -38,9 +38,9 @@ namespace ZalveBex
         /// <summary>
         /// The caller's list is used directly.
         /// </summary>
-        public Adapter_Notification(List<PR_Notification> news)
+        public Adapter_Notification(List<PR_Notification> notifications)
         {
-            mNotifications = news;
+            mNotifications = notifications;
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
@@ -79,12 +79,12 @@ namespace ZalveBex
             {
                 // Here the notification carries a full picture address, unlike the comment
                 // adapters, which build it from a Facebook id.
-                string newsimage_url = mNotifications[position].user_profile_url;
+                string avatarUrl = mNotifications[position].user_profile_url;
 
                 // An empty or null address skips Picasso and leaves the default avatar.
-                if (myHolder.imgIcon != null && !string.IsNullOrEmpty(newsimage_url))
+                if (myHolder.imgIcon != null && !string.IsNullOrEmpty(avatarUrl))
                 {
-                    Picasso.With(myHolder.mMainView.Context).Load(newsimage_url).Placeholder(Resource.Drawable.profile).Error(Resource.Drawable.profile).Into(myHolder.imgIcon);
+                    Picasso.With(myHolder.mMainView.Context).Load(avatarUrl).Placeholder(Resource.Drawable.profile).Error(Resource.Drawable.profile).Into(myHolder.imgIcon);
                 }
             }
             catch (Exception e)
@@ -117,8 +117,7 @@ namespace ZalveBex
             // The post title is read from the notification's news data under the "title" key.
             PR_Extensions.ApplyMMText(myHolder.txtDescription,  PR_Utility.ParseString(mNotifications[position].news, "title"), true);
 
-            // The human date has no format placeholders, so string.Format returns it unchanged.
-            PR_Extensions.ApplyMMText(myHolder.txtTime, string.Format(PR_Extensions.GetHumandate(mNotifications[position].updated_at, true)), true);
+            PR_Extensions.ApplyMMText(myHolder.txtTime, PR_Extensions.GetHumandate(mNotifications[position].updated_at, true), true);
         }
 
         public override int ItemCount

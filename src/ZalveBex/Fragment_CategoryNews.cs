@@ -87,8 +87,8 @@ namespace ZalveBex
 		{
 			// MaskType.Clear blocks further taps until callbackSubscribed dismisses the HUD.
 			AndHUD.Shared.Show(this.Activity, null, -1, MaskType.Clear);
-			PR_CategoryNews g = items[position];
-			PR_News.SubscribeToCategory(g.my_id, callbackSubscribed);
+			PR_CategoryNews category = items[position];
+			PR_News.SubscribeToCategory(category.my_id, callbackSubscribed);
 		}
 
 		protected override int callbackItems(IRestResponse response)

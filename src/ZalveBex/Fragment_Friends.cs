@@ -45,7 +45,7 @@ namespace ZalveBex
 		{
 			if (view == null)
 			{
-				View viewO = base.OnCreateView(inflater, container, savedInstanceState);
+				base.OnCreateView(inflater, container, savedInstanceState);
 
 				view = inflater.Inflate(Resource.Layout.fragment_friend_list, container, false);
 

@@ -103,7 +103,7 @@ namespace ZalveBex
 			// this instance is registered.
 			var shareCallback = new FacebookCallback<Xamarin.Facebook.Share.SharerResult>
 			{
-				HandleSuccess = loginResult =>
+				HandleSuccess = shareResult =>
 				{
 					HandleShareSuccess();
 				},
@@ -111,7 +111,7 @@ namespace ZalveBex
 				{
 					HandleShareCancelled();
 				},
-				HandleError = loginError =>
+				HandleError = shareError =>
 				{
 					HandleShareError();
 				}
@@ -131,7 +131,7 @@ namespace ZalveBex
 		{
 			if (view == null)
 			{
-				View viewO = base.OnCreateView(inflater, container, savedInstanceState);
+				base.OnCreateView(inflater, container, savedInstanceState);
 
 				view = inflater.Inflate(Resource.Layout.fragment_news_list, container, false);
 
@@ -191,29 +191,29 @@ namespace ZalveBex
 
 		protected virtual void OnLikeClicked(object sender, int position)
 		{
-			PR_News g = items[position];
+			PR_News news = items[position];
 
-			bool bLiked = PR_User.HasLiked(g.my_id);
+			bool bLiked = PR_User.HasLiked(news.my_id);
 
 			if (bLiked)
 			{
-				PR_News.UnLikeNews(g.my_id, callbackSocial);
+				PR_News.UnLikeNews(news.my_id, callbackSocial);
 			}
 			else
 			{
-				PR_News.LikeNews(g.my_id, callbackSocial);
+				PR_News.LikeNews(news.my_id, callbackSocial);
 			}
 		}
 
 		protected virtual void OnShareClicked(object sender, int position)
 		{
-			PR_News g = items[position];
+			PR_News news = items[position];
 			// GlobalVariables.news is set here because HandleShareSuccess reads the item's id from
 			// it once the dialog returns.
-			GlobalVariables.news = g;
+			GlobalVariables.news = news;
 
 			// Setting url
-			string url = string.Format("http://www.newsportal.example/news/details/{0}", g.slug);
+			string url = string.Format("http://www.newsportal.example/news/details/{0}", news.slug);
 
 			// JavaCast is needed because SetContentUrl is bound as returning the base builder
 			// type.

@@ -28,7 +28,7 @@ using Quadevel;
 namespace ZalveBex
 {
 	/// <summary>
-	/// Shows the news categories in a grid; tapping a category subscribes the user to it instead of
+	/// Shows the news types in a grid; tapping a news type subscribes the user to it instead of
 	/// opening a list.
 	/// </summary>
 	public class Fragment_NewsTypes : Fragment_Base
@@ -37,7 +37,7 @@ namespace ZalveBex
 
 		protected string order_by = "created_at";
 		protected int order = -1;
-		private Adapter_NewsType adapter_News;
+		private Adapter_NewsType adapter_NewsType;
 
 
 		public static Fragment_NewsTypes newInstance()
@@ -54,7 +54,7 @@ namespace ZalveBex
 
 		protected override void LoadItems()
 		{
-			// Passes no page number or page size, so each call asks for the whole category list
+			// Passes no page number or page size, so each call asks for the whole news-type list
 			// rather than one page.
 			PR_NewsType.GetData(callbackItems);
 		}
@@ -65,7 +65,7 @@ namespace ZalveBex
 			// through OnRefresh.
 			if (view == null)
 			{
-				View viewO = base.OnCreateView(inflater, container, savedInstanceState);
+				base.OnCreateView(inflater, container, savedInstanceState);
 
 				view = inflater.Inflate(Resource.Layout.fragment_news_list, container, false);
 
@@ -121,8 +121,8 @@ namespace ZalveBex
 			// MaskType.Clear blocks taps while the request runs, which guards against a second
 			// subscribe on the same item; callbackSubscribed dismisses the HUD.
 			AndHUD.Shared.Show(this.Activity, null, -1, MaskType.Clear);
-			PR_NewsType g = items[position];
-			PR_News.SubscribeToNewsType(g.my_id, callbackSubscribed);
+			PR_NewsType newsType = items[position];
+			PR_News.SubscribeToNewsType(newsType.my_id, callbackSubscribed);
 		}
 
 		protected override int callbackItems(IRestResponse response)
@@ -157,14 +157,14 @@ namespace ZalveBex
 
 						// The adapter and the spacing decoration are created on the first
 						// successful load only, so the decoration is not added again on each page.
-						if (adapter_News == null)
+						if (adapter_NewsType == null)
 						{
-							adapter_News = new Adapter_NewsType(items);
-							adapter_News.ItemClick += ItemClicked;
-							viewItems.SetAdapter(adapter_News);
+							adapter_NewsType = new Adapter_NewsType(items);
+							adapter_NewsType.ItemClick += ItemClicked;
+							viewItems.SetAdapter(adapter_NewsType);
 							viewItems.AddItemDecoration(new GridSpacingItemDecoration(gridColumnCount, 10, true));
 						}
-						adapter_News.NotifyDataSetChanged();
+						adapter_NewsType.NotifyDataSetChanged();
 
 						// An empty page marks the end of the data so that onLoadMore stops asking
 						// for more.
@@ -189,7 +189,7 @@ namespace ZalveBex
 				if (response.StatusCode == System.Net.HttpStatusCode.OK)
 				{
 					Toast.MakeText(base.Activity, "Success", ToastLength.Short).Show();
-					adapter_News.NotifyDataSetChanged();
+					adapter_NewsType.NotifyDataSetChanged();
 				}
 			});
 			return 0;

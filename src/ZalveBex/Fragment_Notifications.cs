@@ -116,7 +116,7 @@ namespace ZalveBex
 		{
 			if (view == null)
 			{
-				View viewO = base.OnCreateView(inflater, container, savedInstanceState);
+				base.OnCreateView(inflater, container, savedInstanceState);
 
 				view = inflater.Inflate(Resource.Layout.fragment_news_list, container, false);
 

@@ -100,11 +100,11 @@ namespace ZalveBex
 
 		void onLogout(object sender, System.EventArgs args)
 		{
-			string headerLogout = Utilities.GetTextForNative(Activity, Resource.String.logout);
-			string logoutTitle = Utilities.GetTextForNative(Activity, Resource.String.do_u_want_to_logout_);
+			string logoutTitle = Utilities.GetTextForNative(Activity, Resource.String.logout);
+			string logoutQuestion = Utilities.GetTextForNative(Activity, Resource.String.do_u_want_to_logout_);
 			// The code 2 is what HandlePositiveButtonClick checks to recognise this logout
 			// confirmation.
-			ShowMessageBox(headerLogout, logoutTitle, 2);
+			ShowMessageBox(logoutTitle, logoutQuestion, 2);
 		}
 
 		protected override void HandlePositiveButtonClick(object sender, DialogClickEventArgs e)
